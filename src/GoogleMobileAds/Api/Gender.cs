@@ -1,0 +1,13 @@
+namespace GoogleMobileAds.Api
+{
+    public enum Gender
+    {
+        /// <summary>
+        /// Unknown is 0, so it is the default value.
+        /// </summary>
+        Unknown,
+        Male,
+        Female
+    }
+
+}
