@@ -1,8 +1,0 @@
-using UnityEngine;
-
-/// <summary>
-/// Declares no members, so it holds no state and has no behaviour.
-/// </summary>
-public class myDebug
-{
-}
