@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	// One run of the example game in its own data folder, with what it prints kept.
+	public class GameRun : IDisposable
+	{
+		public readonly string Data = Path.Combine(Path.GetTempPath(), "colouring-test-" + Guid.NewGuid().ToString("N"));
+		readonly StringWriter printed = new StringWriter();
+
+		public GameRun(string lang = "ja")
+		{
+			Host.Out = printed;
+			Example.Game.Start(Data, lang);
+		}
+
+		// Typed commands, as a player gives them to the example.
+		public void Do(params string[] lines)
+		{
+			foreach (string line in lines)
+			{
+				Example.Game.Command(line);
+			}
+		}
+
+		public string Printed { get { return printed.ToString(); } }
+
+		public GameObject Find(string name)
+		{
+			return Host.Find(name);
+		}
+
+		public void Dispose()
+		{
+			Host.Out = Console.Out;
+			if (Directory.Exists(Data))
+			{
+				Directory.Delete(Data, true);
+			}
+		}
+	}
+}
