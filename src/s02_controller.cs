@@ -469,7 +469,7 @@ public class s02_controller : MonoBehaviour
         // x is measured from the panel centre and is shifted so that 0 is the left edge. For
         // example, on a 200-wide panel, x = -100 becomes 0.
         x += panelStar.sizeDelta.x / 2.0f;
-        float f = Mathf.Abs(x / panelStar.sizeDelta.x);
+        float f = x / panelStar.sizeDelta.x;
         if (f < 0.0f || f > 1.0f)
         {
             return;

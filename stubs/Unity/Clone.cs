@@ -171,42 +171,13 @@ namespace UnityEngine
 		internal static Object Instantiate(Object original, Transform parent, bool worldStays, bool hasPose, Vector3 pos, Quaternion rot)
 		{
 			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (original is GameObject go) return CloneTree(go, parent, worldStays, hasPose, pos, rot);
-			if (original is Component comp)
-			{
-				var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-				var root = CloneTree(comp.gameObject, parent, worldStays, hasPose, pos, rot, map);
-				object nc;
-				return map.TryGetValue(comp, out nc) ? (Object)nc : root;
-			}
-			Object copy;
-			if (original is Texture2D tex) copy = tex.Copy();
-			else if (original is Material mat) copy = new Material(mat);
-			else if (IsEngineType(original.GetType())) copy = original.ShallowClone();
-			else
-			{
-				copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyFields(original, copy, typeof(Object), o => o, 0);
-			}
-			copy.name = original.name + "(Clone)";
-			if (copy is ScriptableObject so) Engine.CallScriptableMessages(so);
-			return copy;
-		}
-
-		static GameObject CloneTree(GameObject src, Transform parent, bool worldStays, bool hasPose, Vector3 pos, Quaternion rot)
-		{
-			return CloneTree(src, parent, worldStays, hasPose, pos, rot, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-		}
-		static GameObject CloneTree(GameObject src, Transform parent, bool worldStays, bool hasPose, Vector3 pos, Quaternion rot, Dictionary<object, object> map)
-		{
+			var src = (GameObject)original;
+			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root = Create(src, null, map, pairs);
 			root.name = src.name + "(Clone)";
 			Func<Object, Object> remap = o => { object n; return map.TryGetValue(o, out n) ? (Object)n : o; };
-			foreach (var p in pairs)
-			{
-				CopyFields(p.Key, p.Value, typeof(Component), remap, 0);
-			}
+			foreach (var p in pairs) CopyFields(p.Key, p.Value, typeof(Component), remap, 0);
 			Transform st = src.transform, rt = root.transform;
 			if (!ReferenceEquals(parent, null))
 			{
@@ -234,7 +205,6 @@ namespace UnityEngine
 		{
 			var g = new GameObject(src.name, src.transform.GetType(), true);
 			g.tag = src.tag;
-			g.layer = src.layer;
 			g.m_ActiveSelf = src.m_ActiveSelf;
 			map[src] = g;
 			map[src.transform] = g.transform;

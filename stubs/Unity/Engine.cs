@@ -14,17 +14,14 @@ namespace UnityEngine
 		internal static readonly List<GameObject> assets = new List<GameObject>();    // prefab objects made by Host.MakePrefab
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>>();
+		internal static readonly List<Object> pendingDestroy = new List<Object>();   // destroyed at the end of the frame
 		internal static readonly List<GameObject> built = new List<GameObject>();       // objects made while a builder runs
 		internal static int deferDepth, assetDepth, frame;
-		internal static double time, unscaledTime, realtime, sceneLoadTime;
-		internal static float deltaTime, unscaledDeltaTime, timeScale = 1f;
-		internal static string pendingScene;
-		internal static string activeScene = "";
+		internal static double time;
+		internal static float deltaTime;
+		internal static string pendingScene, activeScene = "";
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> sceneOrder = new List<string>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
-		internal static bool inFrame;
 
 		// ---------------- registration ----------------
 		internal static void RegisterGameObject(GameObject go)
@@ -53,34 +50,30 @@ namespace UnityEngine
 		// ---------------- lifecycle ----------------
 		internal sealed class MessageSet
 		{
-			public MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnGUI, OnDestroy;
+			public MethodInfo Awake, OnDisable, Start, Update, OnGUI;
 		}
 		static readonly Dictionary<Type, MessageSet> msgCache = new Dictionary<Type, MessageSet>();
 
-		internal static MethodInfo FindMessage(Type t, string name, Type stop)
+		static MethodInfo FindMessage(Type t, string name)
 		{
-			for (var k = t; k != null && k != stop && k != typeof(object); k = k.BaseType)
+			for (var k = t; k != null && k != typeof(MonoBehaviour); k = k.BaseType)
 			{
 				var m = k.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				if (m != null) return m;
 			}
 			return null;
 		}
-		internal static MessageSet Messages(Type t)
+		static MessageSet Messages(Type t)
 		{
 			MessageSet s;
 			if (msgCache.TryGetValue(t, out s)) return s;
-			Type stop = typeof(ScriptableObject).IsAssignableFrom(t) ? typeof(ScriptableObject) : typeof(MonoBehaviour);
 			s = new MessageSet
 			{
-				Awake = FindMessage(t, "Awake", stop),
-				OnEnable = FindMessage(t, "OnEnable", stop),
-				OnDisable = FindMessage(t, "OnDisable", stop),
-				Start = FindMessage(t, "Start", stop),
-				Update = FindMessage(t, "Update", stop),
-				LateUpdate = FindMessage(t, "LateUpdate", stop),
-				OnGUI = FindMessage(t, "OnGUI", stop),
-				OnDestroy = FindMessage(t, "OnDestroy", stop),
+				Awake = FindMessage(t, "Awake"),
+				OnDisable = FindMessage(t, "OnDisable"),
+				Start = FindMessage(t, "Start"),
+				Update = FindMessage(t, "Update"),
+				OnGUI = FindMessage(t, "OnGUI"),
 			};
 			msgCache[t] = s;
 			return s;
@@ -97,13 +90,6 @@ namespace UnityEngine
 		}
 		internal static void Report(Exception e) { Debug.LogException(e); }
 
-		internal static void CallScriptableMessages(ScriptableObject so)
-		{
-			var s = Messages(so.GetType());
-			Call(so, s.Awake);
-			Call(so, s.OnEnable);
-		}
-
 		internal static void WakeComponent(Component c)
 		{
 			if (c.m_Destroyed) return;
@@ -111,7 +97,6 @@ namespace UnityEngine
 			if (!c.m_Awoken)
 			{
 				c.m_Awoken = true;
-				c.EngineAwake();
 				if (mb != null) Call(mb, Msgs(mb).Awake);
 			}
 			if (c.m_Destroyed || c.m_EnableCalled || !c.m_GO.activeInHierarchy) return;
@@ -119,7 +104,6 @@ namespace UnityEngine
 			if (b != null && !b.m_Enabled) return;
 			c.m_EnableCalled = true;
 			c.EngineEnable();
-			if (mb != null) Call(mb, Msgs(mb).OnEnable);
 		}
 		static void DisableComponent(Component c)
 		{
@@ -161,8 +145,7 @@ namespace UnityEngine
 			l.Add(t.gameObject);
 			foreach (var c in t.m_Children) Collect(c, l);
 		}
-		// Runs change (an activation or parent change) and calls OnDisable / Awake+OnEnable where
-		// activeInHierarchy changed.
+		// Runs change (an activation or parent change) and calls OnDisable / Awake where activeInHierarchy changed.
 		internal static void ChangeHierarchy(GameObject root, Action change)
 		{
 			var nodes = Subtree(root);
@@ -177,7 +160,7 @@ namespace UnityEngine
 			foreach (var go in Subtree(root))
 				if (!go.m_Destroyed && go.activeInHierarchy) BecameActive(go);
 		}
-		// After a builder: Awake/OnEnable for every active scene object not yet woken.
+		// After a builder: Awake for every active scene object not yet woken.
 		internal static void WakePass()
 		{
 			foreach (var go in objects.ToArray())
@@ -186,7 +169,7 @@ namespace UnityEngine
 
 		// ---------------- messages ----------------
 		static readonly Dictionary<string, MethodInfo[]> sendCache = new Dictionary<string, MethodInfo[]>();
-		static MethodInfo[] Candidates(Type t, string name)
+		internal static MethodInfo[] Candidates(Type t, string name)
 		{
 			string key = t.AssemblyQualifiedName + "|" + name;
 			MethodInfo[] r;
@@ -234,15 +217,7 @@ namespace UnityEngine
 		}
 
 		// ---------------- coroutines ----------------
-		internal static MethodInfo FindCoroutineMethod(Type t, string name, bool hasValue)
-		{
-			foreach (var m in Candidates(t, name))
-				if (typeof(IEnumerator).IsAssignableFrom(m.ReturnType) && (m.GetParameters().Length == 1) == hasValue) return m;
-			foreach (var m in Candidates(t, name))
-				if (typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) return m;
-			return null;
-		}
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.m_GO.activeInHierarchy)
@@ -250,128 +225,50 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
-			co.m_Stack.Push(routine);
+			var co = new Coroutine { m_Owner = owner, m_Routine = routine };
 			coroutines.Add(co);
 			Advance(co);
 			return co;
 		}
+		// Runs to the next yield: WaitForSeconds waits that long, anything else one frame.
 		static void Advance(Coroutine co)
 		{
 			co.m_LastFrame = frame;
-			co.m_ResumeAt = double.NegativeInfinity;
-			co.m_WaitFor = null;
-			co.m_Custom = null;
-			co.m_EndOfFrame = false;
-			while (!co.m_Done)
-			{
-				var top = co.m_Stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Report(e); co.m_Done = true; return; }
-				if (!more)
-				{
-					co.m_Stack.Pop();
-					if (co.m_Stack.Count == 0) { co.m_Done = true; return; }
-					continue;
-				}
-				object y = top.Current;
-				if (y is WaitForSeconds w) { co.m_ResumeAt = time + w.m_Seconds; co.m_Realtime = false; return; }
-				if (y is WaitForEndOfFrame) { co.m_EndOfFrame = true; return; }
-				if (y is Coroutine c) { co.m_WaitFor = c; return; }
-				if (y is CustomYieldInstruction cy) { if (cy.keepWaiting) co.m_Custom = cy; return; }
-				if (y is IEnumerator inner) { co.m_Stack.Push(inner); continue; }
-				return; // null, a number, anything else: next frame
-			}
+			bool more;
+			try { more = co.m_Routine.MoveNext(); }
+			catch (Exception e) { Report(e); more = false; }
+			if (!more) { co.m_Done = true; return; }
+			co.m_ResumeAt = co.m_Routine.Current is WaitForSeconds w ? time + w.m_Seconds : 0;
 		}
-		static bool Ready(Coroutine co)
-		{
-			if (co.m_LastFrame == frame) return false;
-			if (co.m_WaitFor != null && !co.m_WaitFor.m_Done) return false;
-			if (co.m_Custom != null && co.m_Custom.keepWaiting) return false;
-			if (time + 1e-6 < co.m_ResumeAt) return false;
-			return true;
-		}
-		static bool OwnerGone(Coroutine co) { return co.m_Owner.m_Destroyed || co.m_Owner.m_GO.m_Destroyed; }
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (var co in coroutines.ToArray())
 			{
 				if (co.m_Done) continue;
-				if (OwnerGone(co)) { co.m_Done = true; continue; }
+				if (co.m_Owner.m_Destroyed || co.m_Owner.m_GO.m_Destroyed) { co.m_Done = true; continue; }
 				if (!co.m_Owner.m_GO.activeInHierarchy) continue;   // paused while inactive
-				if (co.m_EndOfFrame != endOfFrame) continue;
-				if (endOfFrame) { co.m_LastFrame = frame - 1; }
-				if (!Ready(co)) continue;
+				if (co.m_LastFrame == frame || time + 1e-6 < co.m_ResumeAt) continue;
 				Advance(co);
-			}
-		}
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
-		{
-			foreach (var co in coroutines) if (co.m_Owner == (object)owner && match(co)) co.m_Done = true;
-		}
-		internal static bool HasCoroutine(MonoBehaviour owner, Predicate<Coroutine> match)
-		{
-			foreach (var co in coroutines) if (!co.m_Done && co.m_Owner == (object)owner && match(co)) return true;
-			return false;
-		}
-		internal static void StartInvoke(MonoBehaviour owner, string methodName, float delay, float repeat)
-		{
-			MethodInfo m = null;
-			foreach (var k in Candidates(owner.GetType(), methodName)) if (k.GetParameters().Length == 0) { m = k; break; }
-			if (m == null) { Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + methodName + " couldn't be called."); return; }
-			var co = new Coroutine { m_Owner = owner, m_MethodName = methodName, m_IsInvoke = true };
-			co.m_Root = InvokeRoutine(owner, m, delay, repeat);
-			co.m_Stack.Push(co.m_Root);
-			coroutines.Add(co);
-			Advance(co);
-		}
-		static IEnumerator InvokeRoutine(MonoBehaviour owner, MethodInfo m, float delay, float repeat)
-		{
-			yield return new WaitForSeconds(delay);
-			while (true)
-			{
-				Call(owner, m);
-				if (repeat < 0) yield break;
-				yield return new WaitForSeconds(repeat);
 			}
 		}
 
 		// ---------------- destroy ----------------
-		internal static void QueueDestroy(Object o, float t)
-		{
-			foreach (var kv in pendingDestroy) if (ReferenceEquals(kv.Key, o) && kv.Value <= time + t) return;
-			pendingDestroy.Add(new KeyValuePair<Object, double>(o, time + t));
-		}
-		static bool IsAssetObject(Object o)
-		{
-			if (o is GameObject go) return go.m_IsAsset;
-			if (o is Component c && !ReferenceEquals(c.m_GO, null)) return c.m_GO.m_IsAsset;
-			return false;
-		}
-		internal static void DestroyNow(Object o, bool allowAssets)
+		static void DestroyNow(Object o)
 		{
 			if (Object.IsNull(o)) return;
-			if (IsAssetObject(o) && !allowAssets)
+			var c = o as Component;
+			if ((o as GameObject ?? c?.m_GO).m_IsAsset)
 			{
 				Debug.LogError("Destroying assets is not permitted to avoid data loss.");
 				return;
 			}
 			if (o is GameObject go) DestroyGameObject(go);
-			else if (o is Transform) Debug.LogError("Can't destroy Transform component of '" + o.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
-			else if (o is Component c) DestroyComponent(c);
-			else o.m_Destroyed = true;
-		}
-		static void DestroyComponent(Component c)
-		{
-			DisableComponent(c);
-			if (c.m_Awoken)
+			else
 			{
-				c.EngineDestroy();
-				if (c is MonoBehaviour mb) Call(mb, Msgs(mb).OnDestroy);
+				DisableComponent(c);
+				c.m_Destroyed = true;
+				c.m_GO.m_Components.Remove(c);
 			}
-			c.m_Destroyed = true;
-			c.m_GO.m_Components.Remove(c);
 		}
 		static void DestroyGameObject(GameObject go)
 		{
@@ -379,17 +276,6 @@ namespace UnityEngine
 			var nodes = Subtree(go);
 			if (go.activeInHierarchy)
 				foreach (var n in nodes) if (n.activeInHierarchy) BecameInactive(n);
-			foreach (var n in nodes)
-			{
-				foreach (var c in n.m_Components.ToArray())
-				{
-					if (c.m_Awoken)
-					{
-						c.EngineDestroy();
-						if (c is MonoBehaviour mb) Call(mb, Msgs(mb).OnDestroy);
-					}
-				}
-			}
 			var tr = go.transform;
 			if (!ReferenceEquals(tr.m_Parent, null)) tr.m_Parent.m_Children.Remove(tr);
 			tr.m_Parent = null;
@@ -399,20 +285,6 @@ namespace UnityEngine
 				foreach (var c in n.m_Components) c.m_Destroyed = true;
 			}
 		}
-		static void ProcessDestroys()
-		{
-			if (pendingDestroy.Count == 0) return;
-			var due = new List<Object>();
-			for (int i = 0; i < pendingDestroy.Count; i++)
-			{
-				if (pendingDestroy[i].Value <= time + 1e-6)
-				{
-					due.Add(pendingDestroy[i].Key);
-					pendingDestroy.RemoveAt(i--);
-				}
-			}
-			foreach (var o in due) DestroyNow(o, false);
-		}
 		internal static void Compact()
 		{
 			objects.RemoveAll(o => o.m_Destroyed);
@@ -421,28 +293,15 @@ namespace UnityEngine
 		}
 
 		// ---------------- find ----------------
-		internal static IEnumerable<Object> FindObjects(Type type, bool activeOnly)
-		{
-			foreach (var go in objects.ToArray())
-			{
-				if (go.m_Destroyed || !go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) { yield return go; continue; }
-				foreach (var c in go.m_Components.ToArray())
-					if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
-			}
-		}
 		internal static GameObject FindGameObject(string name, bool includeInactive)
 		{
 			if (string.IsNullOrEmpty(name)) return null;
-			bool rootOnly = name.StartsWith("/");
-			string path = name.TrimStart('/');
-			int slash = path.IndexOf('/');
-			string first = slash < 0 ? path : path.Substring(0, slash);
-			string rest = slash < 0 ? null : path.Substring(slash + 1);
+			int slash = name.IndexOf('/');
+			string first = slash < 0 ? name : name.Substring(0, slash);
+			string rest = slash < 0 ? null : name.Substring(slash + 1);
 			foreach (var go in objects.ToArray())
 			{
 				if (go.m_Destroyed || go.name != first) continue;
-				if (rootOnly && !ReferenceEquals(go.transform.m_Parent, null)) continue;
 				if (rest == null)
 				{
 					if (includeInactive || go.activeInHierarchy) return go;
@@ -460,13 +319,11 @@ namespace UnityEngine
 				if (!go.m_Destroyed && ReferenceEquals(go.transform.m_Parent, null) && (includeKept || !go.m_DontDestroy)) l.Add(go);
 			return l;
 		}
-		internal static int RootIndex(GameObject go) { return Roots(true).IndexOf(go); }
 
 		// ---------------- scenes and builders ----------------
 		internal static void RunBuilder(Action build, bool asAsset)
 		{
 			if (asAsset) assetDepth++; else deferDepth++;
-			int mark = built.Count;
 			try { build(); }
 			catch (Exception e) { Report(e); }
 			finally { if (asAsset) assetDepth--; else deferDepth--; }
@@ -489,10 +346,8 @@ namespace UnityEngine
 			foreach (var go in Roots(false)) DestroyGameObject(go);
 			Compact();
 			activeScene = name;
-			sceneLoadTime = time;
 			RunBuilder(build, false);
 			if (deferDepth == 0) WakePass();
-			SceneManagement.SceneManager.RaiseLoaded();
 		}
 
 		// ---------------- frame ----------------
@@ -502,7 +357,6 @@ namespace UnityEngine
 			b.m_Bound = true;
 			var s = Msgs(b);
 			if (s.Update != null) b.m_Update = (Action)s.Update.CreateDelegate(typeof(Action), b);
-			if (s.LateUpdate != null) b.m_LateUpdate = (Action)s.LateUpdate.CreateDelegate(typeof(Action), b);
 			if (s.OnGUI != null) b.m_OnGUI = (Action)s.OnGUI.CreateDelegate(typeof(Action), b);
 		}
 		static bool Runs(MonoBehaviour b) { return !b.m_Destroyed && b.m_Started && b.m_EnableCalled && b.m_Enabled && b.m_GO.activeInHierarchy; }
@@ -517,18 +371,17 @@ namespace UnityEngine
 					b.m_Started = true;
 					any = true;
 					Bind(b);
-					object r = Call(b, Msgs(b).Start);
-					if (r is IEnumerator e) StartCoroutine(b, e, "Start");
+					Call(b, Msgs(b).Start);
 				}
 				if (!any) break;
 			}
 		}
-		static void RunPhase(int which)
+		static void RunPhase(bool gui)
 		{
 			foreach (var b in behaviours.ToArray())
 			{
 				if (!Runs(b)) continue;
-				Action a = which == 0 ? b.m_Update : which == 1 ? b.m_LateUpdate : b.m_OnGUI;
+				Action a = gui ? b.m_OnGUI : b.m_Update;
 				if (a == null) continue;
 				try { a(); }
 				catch (Exception e) { Report(e); }
@@ -536,33 +389,25 @@ namespace UnityEngine
 		}
 		internal static void Step(float dt)
 		{
-			inFrame = true;
-			try
+			frame++;
+			deltaTime = dt;
+			time += dt;
+			RunStarts();
+			RunPhase(false);
+			RunCoroutines();
+			UI.GridLayoutGroup.LayoutAll();
+			RunPhase(true);
+			var due = pendingDestroy.ToArray();
+			pendingDestroy.Clear();
+			foreach (var o in due) DestroyNow(o);
+			if (pendingScene != null)
 			{
-				frame++;
-				unscaledDeltaTime = dt;
-				deltaTime = dt * timeScale;
-				time += deltaTime;
-				unscaledTime += dt;
-				realtime += dt;
-				RunStarts();
-				RunPhase(0);
-				RunCoroutines(false);
-				RunPhase(1);
-				UI.LayoutGroup.LayoutAll();
-				RunPhase(2);
-				RunCoroutines(true);
-				ProcessDestroys();
-				if (pendingScene != null)
-				{
-					string s = pendingScene;
-					pendingScene = null;
-					LoadSceneNow(s);
-				}
-				Input.EndFrame();
-				Compact();
+				string s = pendingScene;
+				pendingScene = null;
+				LoadSceneNow(s);
 			}
-			finally { inFrame = false; }
+			Input.EndFrame();
+			Compact();
 		}
 
 		internal static void ResetAll()
@@ -571,10 +416,9 @@ namespace UnityEngine
 			foreach (var go in assets) { go.m_Destroyed = true; foreach (var c in go.m_Components) c.m_Destroyed = true; }
 			foreach (var kv in resources) kv.Value.m_Destroyed = true;
 			objects.Clear(); assets.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear(); built.Clear();
-			scenes.Clear(); sceneOrder.Clear(); resources.Clear();
+			scenes.Clear(); resources.Clear();
 			deferDepth = 0; assetDepth = 0; frame = 0;
-			time = 0; unscaledTime = 0; realtime = 0; sceneLoadTime = 0;
-			deltaTime = 0; unscaledDeltaTime = 0; timeScale = 1f;
+			time = 0; deltaTime = 0;
 			pendingScene = null; activeScene = "";
 		}
 	}

@@ -1,54 +1,35 @@
 // Stand-in for the Unity engine: the host's controls (what the Unity player would do around the scripts).
 //
 // Host API (static class UnityEngine.Host):
-//   void Reset(string dataPath)                  fresh engine: every object, scene, prefab and resource dropped, input and
-//                                                time cleared, Application.persistentDataPath = dataPath (created),
-//                                                PlayerPrefs reloaded from it, streamingAssetsPath = <AppContext.BaseDirectory>/StreamingAssets,
-//                                                Screen 1080x1920, platform Android, systemLanguage Japanese, targetFrameRate -1,
-//                                                Random reseeded (seed 0), Errors cleared, QuitRequested false. Out is kept.
-//   void Seed(int seed)                          reseeds UnityEngine.Random.
-//   void RegisterScene(string name, Action build)  SceneManager.LoadScene(name) runs build at the end of the frame;
-//                                                objects made while build runs get Awake/OnEnable after it returns.
-//   void LoadScene(string name)                  loads now (the first scene).
-//   GameObject MakePrefab(string resourcePath, Func<GameObject> build)
-//                                                objects made in build are assets (no Awake/Start/Update, not in the
-//                                                scene, never destroyed by scene loads); Resources.Load(resourcePath)
-//                                                returns the root when resourcePath != null.
-//   void RegisterResource(string path, Object asset)   Material, AudioClip, Sprite... for Resources.Load.
-//   void Step(float dt = 1f/60f)                 one frame: Start, Update, coroutines, LateUpdate, layout groups, OnGUI,
-//                                                end-of-frame coroutines, destroys, pending scene load; input edges cleared.
-//   void Run(float seconds)                      Step at 60 fps for that long.
-//   void Press(Vector2 screen) / Move(Vector2) / Release(Vector2)
-//                                                a finger on the screen: Input mouse state + the EventSystem (UI raycast,
-//                                                IPointerDown/Drag(Begin/End)/Up/Click handlers).
-//   void Pointer(GameObject target, PointerKind kind, Vector2 screen)
-//                                                handler of that kind on every active enabled component of target.
-//   void Click(GameObject target)                Down, Up, Click at the target's centre on screen.
-//   void PressKey(KeyCode k)                     Input.GetKeyDown(k)/GetKey(k) true during the next Step.
-//   GameObject Find(string nameOrPath)           a scene object by name or "a/b" path, inactive ones included.
-//   string Tree(GameObject root = null)          one line per object (indented): name, [on]/[off] (activeSelf), pos (world),
-//                                                scale (local), rot (z, when not 0), size (RectTransform), then image=<sprite>
-//                                                color=(r,g,b,a), text="...", texture=<name> (renderer material),
-//                                                line=<points>, slider=<value>, camera size.
-//   TextWriter Out                               where Debug.Log, "sound: <clip>", "movie: <path>", "open url: <url>",
-//                                                "quit" and the service stand-ins print (default Console.Out).
-//   void SetupCanvas(Canvas c, float canvasWidth)  overlay canvas: position (W/2, H/2), scale W/canvasWidth,
-//                                                sizeDelta (canvasWidth, H/scale); UI world space == screen pixels.
-// Additions:
-//   bool QuitRequested                           set by Application.Quit().
-//   List<string> Errors                          Debug.LogError messages and exceptions thrown by scripts (caught and
-//                                                printed as "exception: ..." like Unity's console; the frame goes on).
-//   string ActiveScene                           the loaded scene's name.
-//   int Frame                                    frames stepped since Reset.
-//   Vector2 ScreenPoint(GameObject target)       the target's centre on screen (UI rect centre, else Camera.main projection).
-//   GameObject RaycastUI(Vector2 screen)         the topmost UI graphic under the point (what Press would hit), or null.
-//   bool IsPressed                               a Press is held.
-//
-// UI geometry (simplified): RectTransform.anchoredPosition == localPosition.xy (anchors ignored); rect =
-// (-pivot * sizeDelta, sizeDelta); layout groups place active children once a frame. UI raycast: topmost
-// (higher Canvas.sortingOrder of the root/override canvas, then later in hierarchy order) active object under a
-// Canvas with an enabled Graphic whose raycastTarget is true and whose rect holds the point; CanvasGroup with
-// blocksRaycasts false hides its subtree.
+//   Reset(dataPath)          fresh engine: objects, scenes, prefabs, resources, input and time dropped;
+//                            Application.persistentDataPath = dataPath (created), PlayerPrefs reloaded from it,
+//                            streamingAssetsPath = <AppContext.BaseDirectory>/StreamingAssets, Screen 1080x1920,
+//                            platform Android, systemLanguage Japanese, Random seed 0, QuitRequested false,
+//                            Errors cleared.
+//   RegisterScene(name, build)  SceneManager.LoadScene(name) runs build at the end of the frame; objects made
+//                            while build runs get Awake after it returns. LoadScene(name) loads now.
+//   MakePrefab(resourcePath, build)  objects made in build are assets (no Awake/Start/Update, not in the scene);
+//                            Resources.Load(resourcePath) returns the root when resourcePath != null.
+//   RegisterResource(path, asset)  Material, AudioClip... for Resources.Load.
+//   Step(dt = 1/60)          one frame: Start, Update, coroutines, grid layout, OnGUI, destroys, pending scene load.
+//   Run(seconds)             Step at 60 fps for that long.
+//   Press/Move/Release(screen)  a finger: Input mouse state + the EventSystem (UI raycast, pointer down, drag,
+//                            up and click handlers). Pointer(target, kind, screen): the handler of that kind on
+//                            every active enabled component of target. Click(target): Down, Up, Click at its centre.
+//   PressKey(k)              Input.GetKeyDown(k) true during the next Step.
+//   Find(nameOrPath)         a scene object by name or "a/b" path, inactive ones included.
+//   Tree(root = null)        one line per object (indented): name, [on]/[off], pos (world), scale (local), rot (z),
+//                            size (RectTransform), image sprite + color, text, slider value, sprite, line points,
+//                            renderer texture, camera size.
+//   Out                      where Debug.Log, "sound: <clip>", "movie: <path>", "open url: <url>", "quit" and the
+//                            service stand-ins print (default Console.Out). Exceptions in scripts are printed as
+//                            "exception: ..." and the frame goes on.
+//   SetupCanvas(c, canvasWidth)  overlay canvas: position (W/2, H/2), scale W/canvasWidth, sizeDelta
+//                            (canvasWidth, H/scale); UI world space == screen pixels.
+//   QuitRequested (set by Application.Quit), ActiveScene (the loaded scene's name), Errors (Debug.LogError
+//                            messages and script exceptions), ScreenPoint(target) (its centre on screen).
+// UI raycast: the topmost (last in hierarchy order) active object under an enabled Canvas with an enabled
+// Graphic whose raycastTarget is true and whose rect holds the point.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,40 +45,32 @@ namespace UnityEngine
 	{
 		public static TextWriter Out { get; set; } = Console.Out;
 		public static bool QuitRequested { get; set; }
-		public static readonly List<string> Errors = new List<string>();
 		public static string ActiveScene { get { return Engine.activeScene; } }
-		public static int Frame { get { return Engine.frame; } }
-		public static bool IsPressed { get { return s_Press != null; } }
+		public static readonly List<string> Errors = new List<string>();
 
-		static PointerEventData s_Press;
+		static GameObject s_Pressed, s_Dragged;   // while a Press is held: the pointer down and drag receivers
+		static bool s_Down;
 
 		public static void Reset(string dataPath)
 		{
 			Engine.ResetAll();
 			Input.ResetAll();
-			s_Press = null;
-			Errors.Clear();
+			s_Down = false; s_Pressed = null; s_Dragged = null;
 			QuitRequested = false;
+			Errors.Clear();
 			Directory.CreateDirectory(dataPath);
 			Application.persistentDataPath = dataPath;
 			Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 			Application.platform = RuntimePlatform.Android;
 			Application.systemLanguage = SystemLanguage.Japanese;
-			Application.targetFrameRate = -1;
 			Screen.width = 1080;
 			Screen.height = 1920;
 			GUI.color = Color.white;
-			EventSystem.current = null;
 			PlayerPrefs.Reload();
-			Seed(0);
+			Random.InitState(0);
 		}
-		public static void Seed(int seed) { Random.InitState(seed); }
 
-		public static void RegisterScene(string name, Action build)
-		{
-			if (!Engine.scenes.ContainsKey(name)) Engine.sceneOrder.Add(name);
-			Engine.scenes[name] = build;
-		}
+		public static void RegisterScene(string name, Action build) { Engine.scenes[name] = build; }
 		public static void LoadScene(string name)
 		{
 			Engine.pendingScene = null;
@@ -118,77 +91,71 @@ namespace UnityEngine
 			int n = (int)Math.Ceiling(seconds * 60.0 - 1e-3);
 			for (int i = 0; i < n; i++) Engine.Step(1f / 60f);
 		}
-		public static void PressKey(KeyCode k)
-		{
-			Input.s_KeysDown.Add(k);
-			Input.s_KeysHeld.Add(k);
-		}
+		public static void PressKey(KeyCode k) { Input.s_KeysDown.Add(k); }
 
 		// ---------------- pointer ----------------
-		static void SetMouse(Vector2 s) { Input.s_Mouse = new Vector3(s.x, s.y, 0f); }
+		static bool Live(Component c) { return !c.m_Destroyed && (!(c is Behaviour b) || b.isActiveAndEnabled); }
+		// Calls the T handler of every active enabled component of go.
+		static void Send<T>(GameObject go, Vector2 screen, Action<T, PointerEventData> call) where T : class
+		{
+			if (Object.IsNull(go)) return;
+			var e = new PointerEventData { position = screen };
+			foreach (var c in go.m_Components.ToArray())
+			{
+				if (!(c is T h) || !Live(c)) continue;
+				try { call(h, e); }
+				catch (Exception ex) { Engine.Report(ex); }
+			}
+		}
+		// The first object from go up its parents that has a T handler.
+		static GameObject Handler<T>(GameObject go) where T : class
+		{
+			for (var t = Object.IsNull(go) ? null : go.transform; !ReferenceEquals(t, null); t = t.m_Parent)
+				foreach (var c in t.gameObject.m_Components) if (c is T && Live(c)) return t.gameObject;
+			return null;
+		}
+		static void Down(IPointerDownHandler h, PointerEventData e) { h.OnPointerDown(e); }
+		static void Drag(IDragHandler h, PointerEventData e) { h.OnDrag(e); }
+		static void Up(IPointerUpHandler h, PointerEventData e) { h.OnPointerUp(e); }
+		static void Clicked(IPointerClickHandler h, PointerEventData e) { h.OnPointerClick(e); }
+
 		public static void Press(Vector2 screen)
 		{
-			if (s_Press != null) Release(screen);
-			SetMouse(screen);
-			Input.s_Held[0] = true;
-			Input.s_Down[0] = true;
+			if (s_Down) Release(screen);
+			Input.s_Mouse = screen;
+			Input.s_Held = true;
+			Input.s_Down = true;
+			s_Down = true;
 			var hit = RaycastUI(screen);
-			var e = new PointerEventData(EventSystem.current) { position = screen, pressPosition = screen, eligibleForClick = true, clickCount = 1, clickTime = Time.unscaledTime };
-			e.pointerEnter = hit;
-			e.rawPointerPress = hit;
-			s_Press = e;
-			if (hit == null) return;
-			var pressed = ExecuteEvents.ExecuteHierarchy(hit, e, ExecuteEvents.pointerDownHandler);
-			if (pressed == null) pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit);
-			e.pointerPress = pressed;
-			e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(hit);
+			s_Pressed = Handler<IPointerDownHandler>(hit);
+			Send<IPointerDownHandler>(s_Pressed, screen, Down);
+			if (s_Pressed == null) s_Pressed = Handler<IPointerClickHandler>(hit);
+			s_Dragged = Handler<IDragHandler>(hit);
 		}
 		public static void Move(Vector2 screen)
 		{
-			SetMouse(screen);
-			var e = s_Press;
-			if (e == null) return;
-			e.delta = screen - e.position;
-			e.position = screen;
-			if (e.pointerDrag == null) return;
-			if (!e.dragging)
-			{
-				e.dragging = true;
-				ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.beginDragHandler);
-			}
-			ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.dragHandler);
+			Input.s_Mouse = screen;
+			if (s_Down) Send<IDragHandler>(s_Dragged, screen, Drag);
 		}
 		public static void Release(Vector2 screen)
 		{
-			SetMouse(screen);
-			Input.s_Held[0] = false;
-			Input.s_Up[0] = true;
-			var e = s_Press;
-			s_Press = null;
-			if (e == null) return;
-			e.delta = screen - e.position;
-			e.position = screen;
-			if (e.pointerPress != null)
-			{
-				ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
-				var clickTarget = ExecuteEvents.GetEventHandler<IPointerClickHandler>(RaycastUI(screen));
-				if (clickTarget != null && clickTarget == e.pointerPress && e.eligibleForClick)
-					ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerClickHandler);
-			}
-			if (e.dragging && e.pointerDrag != null) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
+			Input.s_Mouse = screen;
+			Input.s_Held = false;
+			if (!s_Down) return;
+			s_Down = false;
+			if (s_Pressed == null) return;
+			Send<IPointerUpHandler>(s_Pressed, screen, Up);
+			if (Handler<IPointerClickHandler>(RaycastUI(screen)) == s_Pressed) Send<IPointerClickHandler>(s_Pressed, screen, Clicked);
 		}
 		public static void Pointer(GameObject target, PointerKind kind, Vector2 screen)
 		{
-			SetMouse(screen);
-			if (Object.IsNull(target)) return;
-			var e = new PointerEventData(EventSystem.current) { position = screen, pressPosition = screen, eligibleForClick = true, clickCount = 1 };
-			e.pointerPress = target; e.rawPointerPress = target; e.pointerDrag = target; e.pointerEnter = target;
+			Input.s_Mouse = screen;
 			switch (kind)
 			{
-				case PointerKind.Down: ExecuteEvents.Execute(target, e, ExecuteEvents.pointerDownHandler); break;
-				case PointerKind.Drag: e.dragging = true; ExecuteEvents.Execute(target, e, ExecuteEvents.dragHandler); break;
-				case PointerKind.Up: ExecuteEvents.Execute(target, e, ExecuteEvents.pointerUpHandler); break;
-				case PointerKind.Click: ExecuteEvents.Execute(target, e, ExecuteEvents.pointerClickHandler); break;
+				case PointerKind.Down: Send<IPointerDownHandler>(target, screen, Down); break;
+				case PointerKind.Drag: Send<IDragHandler>(target, screen, Drag); break;
+				case PointerKind.Up: Send<IPointerUpHandler>(target, screen, Up); break;
+				case PointerKind.Click: Send<IPointerClickHandler>(target, screen, Clicked); break;
 			}
 		}
 		public static void Click(GameObject target)
@@ -208,52 +175,36 @@ namespace UnityEngine
 		}
 
 		// Topmost UI graphic under the point (see the header).
-		public static GameObject RaycastUI(Vector2 screen)
+		internal static GameObject RaycastUI(Vector2 screen)
 		{
 			GameObject best = null;
-			int bestSort = int.MinValue, order = 0, bestOrder = -1;
 			foreach (var root in Engine.objects.ToArray())
-			{
-				if (root.m_Destroyed || !ReferenceEquals(root.transform.m_Parent, null) || !root.activeInHierarchy) continue;
-				Walk(root.transform, null, 0, screen, ref order, ref best, ref bestSort, ref bestOrder);
-			}
+				if (!root.m_Destroyed && ReferenceEquals(root.transform.m_Parent, null) && root.activeInHierarchy) Walk(root.transform, false, screen, ref best);
 			return best;
 		}
-		static void Walk(Transform t, Canvas canvas, int sort, Vector2 screen, ref int order, ref GameObject best, ref int bestSort, ref int bestOrder)
+		static void Walk(Transform t, bool underCanvas, Vector2 screen, ref GameObject best)
 		{
 			var go = t.gameObject;
 			if (go.m_Destroyed || !go.m_ActiveSelf) return;
-			order++;
 			foreach (var c in go.m_Components)
 			{
-				if (c is Canvas cv && !cv.m_Destroyed)
-				{
-					if (!cv.m_Enabled) return;
-					if (canvas == null || cv.overrideSorting) sort = cv.sortingOrder;
-					canvas = cv;
-				}
-				if (c is CanvasGroup cg && cg.m_Enabled && !cg.m_Destroyed && !cg.blocksRaycasts) return;
+				if (!(c is Canvas cv) || cv.m_Destroyed) continue;
+				if (!cv.m_Enabled) return;
+				underCanvas = true;
 			}
-			if (canvas != null)
+			var rt = t as RectTransform;
+			if (underCanvas && rt != null)
 			{
-				var rt = t as RectTransform;
-				if (rt != null)
+				foreach (var c in go.m_Components)
 				{
-					foreach (var c in go.m_Components)
-					{
-						var g = c as Graphic;
-						if (g == null || g.m_Destroyed || !g.m_Enabled || !g.m_RaycastTarget) continue;
-						Vector3 l = rt.InverseTransformPoint(new Vector3(screen.x, screen.y, rt.position.z));
-						if (!rt.rect.Contains(new Vector2(l.x, l.y))) continue;
-						if (sort > bestSort || (sort == bestSort && order > bestOrder))
-						{
-							best = go; bestSort = sort; bestOrder = order;
-						}
-						break;
-					}
+					var g = c as Graphic;
+					if (g == null || g.m_Destroyed || !g.m_Enabled || !g.m_RaycastTarget) continue;
+					Vector3 l = rt.InverseTransformPoint(new Vector3(screen.x, screen.y, rt.position.z));
+					if (rt.rect.Contains(new Vector2(l.x, l.y))) best = go;
+					break;
 				}
 			}
-			foreach (var ch in t.m_Children.ToArray()) Walk(ch, canvas, sort, screen, ref order, ref best, ref bestSort, ref bestOrder);
+			foreach (var ch in t.m_Children.ToArray()) Walk(ch, underCanvas, screen, ref best);
 		}
 
 		// ---------------- queries ----------------
@@ -299,10 +250,9 @@ namespace UnityEngine
 				if (c.m_Destroyed) continue;
 				string off = (c is Behaviour b && !b.m_Enabled) || (c is Renderer r0 && !r0.m_Enabled) ? "(off)" : "";
 				if (c is Image img) sb.Append(" image").Append(off).Append('=').Append(SpriteName(img.m_Sprite)).Append(" color=").Append(C(img.m_Color));
-				else if (c is RawImage raw) sb.Append(" rawimage").Append(off).Append('=').Append(TexName(raw.m_Texture)).Append(" color=").Append(C(raw.m_Color));
 				else if (c is Text txt) sb.Append(" text").Append(off).Append("=\"").Append(txt.m_Text.Replace("\n", "\\n")).Append('"');
 				else if (c is Slider sl) sb.Append(" slider").Append(off).Append('=').Append(Mathf.F(sl.m_Value));
-				else if (c is SpriteRenderer sr) sb.Append(" sprite").Append(off).Append('=').Append(SpriteName(sr.sprite)).Append(" color=").Append(C(sr.color));
+				else if (c is SpriteRenderer sr) sb.Append(" sprite").Append(off).Append('=').Append(SpriteName(sr.sprite));
 				else if (c is LineRenderer lr) sb.Append(" line").Append(off).Append('=').Append(lr.m_Positions.Count);
 				else if (c is Renderer rd) sb.Append(" texture").Append(off).Append('=').Append(rd.m_Material == null ? "no material" : TexName(rd.m_Material.mainTexture));
 				else if (c is Camera cam) sb.Append(" camera").Append(off).Append(" size=").Append(Mathf.F(cam.orthographicSize));
