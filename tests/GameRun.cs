@@ -14,9 +14,22 @@ namespace Tests
 		public readonly string Data = Path.Combine(Path.GetTempPath(), "colouring-test-" + Guid.NewGuid().ToString("N"));
 		readonly StringWriter printed = new StringWriter();
 
+		readonly string lang;
+
 		public GameRun(string lang = "ja")
 		{
+			this.lang = lang;
 			Host.Out = printed;
+			Example.Game.Start(Data, lang);
+		}
+
+		// The no-ads pack bought in the title's shop: the billing stand-in answers paid only on this test's call;
+		// the game asks for a reboot, and starts again.
+		public void BuyNoAdsPack()
+		{
+			Do("click BtnShop");
+			Find("Purchaser").GetComponent<Valrelio.EduApp35.Purchaser>().AnswerPaidForTest(Valrelio.EduApp35.Define.prefValueUnlockInt);
+			Do("click BtnBuy", "click BtnOkForReboot", "click BtnReboot");
 			Example.Game.Start(Data, lang);
 		}
 

@@ -283,7 +283,7 @@ namespace Tests
 		public void Layout_WithoutAdsTheDrawAreaTakesTheFullWidth()
 		{
 			using var g = new GameRun();
-			PlayerPrefs.SetInt(Valrelio.EduApp35.Purchaser.kProductIDNoadsPack, Valrelio.EduApp35.Define.prefValueUnlockInt);
+			g.BuyNoAdsPack();
 			Enter(g);
 			Assert.Equal(0f, Host.Find("PanelAd").GetComponent<RectTransform>().sizeDelta.y);
 			Assert.Equal(540f, 1.5f * Host.Find("MaskBottom").GetComponent<RectTransform>().sizeDelta.y, 0.5);

@@ -382,8 +382,11 @@ namespace Tests
 		public void Back_NoAd_WhenUnlockedOrFewGamesOrAnAdCameLessThan75sAgo(int games, bool unlocked, int? lastAd)
 		{
 			using var g = new GameRun();
+			if (unlocked)
+			{
+				g.BuyNoAdsPack();
+			}
 			PlayerPrefs.SetInt("prefKeyHowManyGames", games);
-			PlayerPrefs.SetInt(Purchaser.kProductIDNoadsPack, unlocked ? Define.prefValueUnlockInt : 0);
 			if (lastAd != null)
 			{
 				LastAd(lastAd.Value);
