@@ -130,24 +130,6 @@ namespace PaintCraft.Controllers
 			return nurieType == NurieTypeColouring;
 		}
 
-		public int getWidth()
-		{
-			buildCanvas();
-			return width;
-		}
-
-		public int getHeight()
-		{
-			buildCanvas();
-			return height;
-		}
-
-		public Texture2D getTexture()
-		{
-			buildCanvas();
-			return tex;
-		}
-
 		//world point -> canvas pixel (continuous); true when inside the canvas
 		public bool WorldToCanvas(Vector3 worldPos, out Vector2 pixel)
 		{
@@ -159,11 +141,6 @@ namespace PaintCraft.Controllers
 		}
 
 		//----- strokes (canvas pixel positions) -----
-
-		public bool isStroking()
-		{
-			return stroke != null;
-		}
 
 		public void BeginStroke(Vector2 p)
 		{
