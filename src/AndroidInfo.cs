@@ -96,8 +96,7 @@ public class AndroidInfo
 	}
 	public static void setSe(int v)
 	{
-		PlayerPrefs.SetInt("prefKeySe", v);
-		PlayerPrefs.Save();
+		setInt("prefKeySe", v);
 	}
 	public static int getBgm()
 	{
@@ -105,8 +104,7 @@ public class AndroidInfo
 	}
 	public static void setBgm(int v)
 	{
-		PlayerPrefs.SetInt("prefKeyBgm", v);
-		PlayerPrefs.Save();
+		setInt("prefKeyBgm", v);
 	}
 	public static bool isOn(int v)
 	{
@@ -229,8 +227,7 @@ public class AndroidInfo
 	}
 	public static void setFirstPlay()
 	{
-		PlayerPrefs.SetInt("prefKeyFirstPlay", 1);
-		PlayerPrefs.Save();
+		setInt("prefKeyFirstPlay", 1);
 	}
 	public static int getCatalogSort()
 	{
@@ -520,13 +517,7 @@ public class AndroidInfo
 	// 無ければ Image はそのまま
 	public static Sprite getImageToSprite(Image img, string name)
 	{
-		Texture2D tex = getImageToTexture2D(name);
-		if (tex == null)
-		{
-			return null;
-		}
-		img.sprite = toSprite(tex);
-		return img.sprite;
+		return setSprite(img, getImageToTexture2D(name));
 	}
 
 	static Sprite toSprite(Texture2D tex)
@@ -534,6 +525,17 @@ public class AndroidInfo
 		Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 		sp.name = tex.name;
 		return sp;
+	}
+
+	// テクスチャがあれば Image に入れる
+	static Sprite setSprite(Image img, Texture2D tex)
+	{
+		if (tex == null)
+		{
+			return null;
+		}
+		img.sprite = toSprite(tex);
+		return img.sprite;
 	}
 
 	/*絵 (StreamingAssets)-----------------------------*/
@@ -567,13 +569,7 @@ public class AndroidInfo
 
 	public static Sprite getIconImageToSprite(Image img, string fpath)
 	{
-		Texture2D tex = loadArt(fpath);
-		if (tex == null)
-		{
-			return null;
-		}
-		img.sprite = toSprite(tex);
-		return img.sprite;
+		return setSprite(img, loadArt(fpath));
 	}
 
 	public static Sprite getBackGroundImage(int world)
@@ -586,10 +582,7 @@ public class AndroidInfo
 	public static Texture2D getColorPickerImageToSprite(Image img, int pos)
 	{
 		Texture2D tex = loadArt("colorpicker/cp" + pos);
-		if (tex != null)
-		{
-			img.sprite = toSprite(tex);
-		}
+		setSprite(img, tex);
 		return tex;
 	}
 

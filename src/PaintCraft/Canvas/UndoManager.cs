@@ -33,10 +33,5 @@ namespace PaintCraft.Canvas
 			cmd.Undo();
 			return true;
 		}
-
-		public void Clear()
-		{
-			commands.Clear();
-		}
 	}
 }

@@ -15,7 +15,6 @@ namespace PaintCraft.Controllers
 		public float ZoomSec = 1f;
 
 		Camera cam;
-		bool isHomeSet = false;
 		Vector3 homePos;
 		float homeSize;
 		float limitUp = 1f;		//draw area top, as a part of the half height
@@ -34,31 +33,7 @@ namespace PaintCraft.Controllers
 
 		void Awake()
 		{
-			getCam();
-		}
-
-		Camera getCam()
-		{
-			if (cam == null)
-			{
-				cam = GetComponent<Camera>();
-				if (cam == null)
-				{
-					cam = Camera.main;
-				}
-			}
-			return cam;
-		}
-
-		void setHomeFromCamera()
-		{
-			if (isHomeSet || getCam() == null)
-			{
-				return;
-			}
-			homePos = cam.transform.position;
-			homeSize = cam.orthographicSize;
-			isHomeSet = true;
+			cam = GetComponent<Camera>();
 		}
 
 		//home view (position, size) and the part of the view that is the draw area (fractions of the half size)
@@ -71,17 +46,12 @@ namespace PaintCraft.Controllers
 			limitSide = zoomOutPosX;
 			snd = _snd;
 			subs = _subs;
-			isHomeSet = true;
-			if (getCam() != null)
-			{
-				cam.transform.position = pos;
-				cam.orthographicSize = orthographicSize;
-			}
+			cam.transform.position = pos;
+			cam.orthographicSize = orthographicSize;
 		}
 
 		public void zoomStart(int dir)
 		{
-			setHomeFromCamera();
 			zoomDir = (dir > 0) ? 1 : -1;
 			if (subs != null)
 			{
@@ -101,17 +71,11 @@ namespace PaintCraft.Controllers
 		//fully zoomed out (at the home size)
 		public bool isZoomMax()
 		{
-			setHomeFromCamera();
-			return getCam() == null || cam.orthographicSize >= homeSize - 0.0001f;
+			return cam.orthographicSize >= homeSize - 0.0001f;
 		}
 
 		public bool isZoomOutPosOk()
 		{
-			setHomeFromCamera();
-			if (getCam() == null)
-			{
-				return true;
-			}
 			Vector3 p = cam.transform.position;
 			return Mathf.Abs(p.x - homePos.x) < 0.001f && Mathf.Abs(p.y - homePos.y) < 0.001f;
 		}
@@ -129,12 +93,6 @@ namespace PaintCraft.Controllers
 
 		void Update()
 		{
-			if (getCam() == null)
-			{
-				return;
-			}
-			setHomeFromCamera();
-
 			if (zoomDir != 0)
 			{
 				float minSize = homeSize / ZoomMaxRate;
