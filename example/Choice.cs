@@ -14,30 +14,27 @@ namespace Example
 		{
 			list1Item = Host.MakePrefab(null, () =>
 			{
-				Image root = Ui.Img("List1Item", null, 0f, 0f, 200f, 200f, "list_frame");
-				PushButtonCustomList b = root.gameObject.AddComponent<PushButtonCustomList>();
-				b.pushMethod = "PushSound";
-				b.endMethod = "PushWork";
-				b.pushSize = 1.1f;
-				b.isOnlyPush = true;
-				Ui.Img("Image", root.transform, 0f, 0f, 180f, 180f, "list_noimage", false);
+				GameObject root = ListItem("List1Item", "PushWork");
 				Image check = Ui.Img("ImgCheck", root.transform, 70f, 70f, 60f, 60f, "list_check_on");
 				pushButtonCustom cb = check.gameObject.AddComponent<pushButtonCustom>();
 				cb.pushMethod = "PushSound";
 				cb.endMethod = "PushCheckOnList";
-				return root.gameObject;
+				return root;
 			});
-			list2Item = Host.MakePrefab(null, () =>
-			{
-				Image root = Ui.Img("List2Item", null, 0f, 0f, 200f, 200f, "list_frame");
-				PushButtonCustomList b = root.gameObject.AddComponent<PushButtonCustomList>();
-				b.pushMethod = "PushSound";
-				b.endMethod = "PushType";
-				b.pushSize = 1.1f;
-				b.isOnlyPush = true;
-				Ui.Img("Image", root.transform, 0f, 0f, 180f, 180f, "list_noimage", false);
-				return root.gameObject;
-			});
+			list2Item = Host.MakePrefab(null, () => ListItem("List2Item", "PushType"));
+		}
+
+		// a list item: frame button sending endMethod with the item's args, and its picture "Image"
+		static GameObject ListItem(string name, string endMethod)
+		{
+			Image root = Ui.Img(name, null, 0f, 0f, 200f, 200f, "list_frame");
+			PushButtonCustomList b = root.gameObject.AddComponent<PushButtonCustomList>();
+			b.pushMethod = "PushSound";
+			b.endMethod = endMethod;
+			b.pushSize = 1.1f;
+			b.isOnlyPush = true;
+			Ui.Img("Image", root.transform, 0f, 0f, 180f, 180f, "list_noimage", false);
+			return root.gameObject;
 		}
 
 		public static void Build()

@@ -43,29 +43,16 @@ namespace Example
 			Host.MakePrefab("s04_02Train/LineRend", () => Line("LineRend"));
 			Host.MakePrefab("s04_02Train/LineSenro", () => Line("LineSenro"));
 
-			for (int t = 1; t <= 3; t++)
-			{
-				int type = t;
-				Host.MakePrefab("s04_01Bugs/play" + type.ToString("00"), () => Bug(type));
-			}
-			for (int t = 1; t <= 2; t++)
-			{
-				int type = t;
-				Host.MakePrefab("s04_02Train/play" + type.ToString("00"), () => Train(type));
-			}
-			for (int t = 1; t <= 6; t++)
-			{
-				int type = t;
-				Host.MakePrefab("s04_03Sea/play" + type.ToString("00"), () => Sea(type));
-			}
-
-			int[] counts = { 3, 2, 6 };
+			// one play prefab and one completion prefab for each picture type of each world
+			string[] playFolders = { "s04_01Bugs", "s04_02Train", "s04_03Sea" };
+			System.Func<int, GameObject>[] play = { Bug, Train, Sea };
 			for (int w = 1; w <= 3; w++)
 			{
-				for (int t = 1; t <= counts[w - 1]; t++)
+				foreach (AndroidInfo.pictureInfo p in AndroidInfo.getPictureInfo(w))
 				{
 					int world = w;
-					int type = t;
+					int type = p.no;
+					Host.MakePrefab(playFolders[world - 1] + "/play" + type.ToString("00"), () => play[world - 1](type));
 					Host.MakePrefab("s03_Complete/comp" + world + "_" + type.ToString("00"), () => Complete(world, type));
 				}
 			}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,65 +10,56 @@ namespace Example
 	{
 		public const float CanvasWidth = 720f;
 
-		static Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
-		static Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();
-		static Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
-		static Dictionary<string, AnimationClip> anims = new Dictionary<string, AnimationClip>();
+		// placeholder assets made once per name (and kind) for a run
+		static Dictionary<string, object> assets = new Dictionary<string, object>();
 
 		public static void Clear()
 		{
-			sprites.Clear();
-			textures.Clear();
-			clips.Clear();
-			anims.Clear();
+			assets.Clear();
+		}
+
+		static T Asset<T>(string name, Func<T> make)
+		{
+			object a;
+			string key = typeof(T).Name + ":" + name;
+			if (!assets.TryGetValue(key, out a))
+			{
+				a = make();
+				assets[key] = a;
+			}
+			return (T)a;
 		}
 
 		// ---- assets ----
 		public static Texture2D Tex(string name, int w = 8, int h = 8)
 		{
-			Texture2D t;
-			if (!textures.TryGetValue(name, out t))
+			return Asset(name, () =>
 			{
-				t = new Texture2D(w, h);
+				Texture2D t = new Texture2D(w, h);
 				t.name = name;
-				textures[name] = t;
-			}
-			return t;
+				return t;
+			});
 		}
 
 		public static Sprite Spr(string name, int w = 8, int h = 8)
 		{
-			Sprite s;
-			if (!sprites.TryGetValue(name, out s))
+			return Asset(name, () =>
 			{
 				Texture2D t = Tex(name, w, h);
-				s = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
+				Sprite s = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
 				s.name = name;
-				sprites[name] = s;
-			}
-			return s;
+				return s;
+			});
 		}
 
 		public static AudioClip Clip(string name, float length = 0.5f)
 		{
-			AudioClip c;
-			if (!clips.TryGetValue(name, out c))
-			{
-				c = new AudioClip(name, length);
-				clips[name] = c;
-			}
-			return c;
+			return Asset(name, () => new AudioClip(name, length));
 		}
 
 		public static AnimationClip Anim(string name, float length)
 		{
-			AnimationClip c;
-			if (!anims.TryGetValue(name, out c))
-			{
-				c = new AnimationClip(name, length);
-				anims[name] = c;
-			}
-			return c;
+			return Asset(name, () => new AnimationClip(name, length));
 		}
 
 		public static Material Mat(string name, Texture tex = null)
