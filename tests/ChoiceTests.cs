@@ -58,7 +58,7 @@ namespace Tests
 			using var g = new GameRun();
 			Work(1, 1);
 			Work(1, 2);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5");
+			g.ToWorld(1);
 			Assert.Equal("w1_t02_n0002_u1_s0", Item(g, 0, "Image").sprite.name);
 			Assert.Equal("2 1", Items(g));
 			g.Do("click GridWorks/#1/ImgCheck");
@@ -78,7 +78,7 @@ namespace Tests
 			Work(1, 3, 0);
 			Work(1, 1, 1);
 			Work(2, 1, 3);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5");
+			g.ToWorld(1);
 			Assert.Equal("4 3 2 1", Items(g));
 			g.Do("click BtnSort", "click BtnSortStar");
 			Assert.Equal("4 3 2 1", Items(g));
@@ -100,7 +100,8 @@ namespace Tests
 		{
 			using var g = new GameRun();
 			Work(1, 2);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5", "click GridWorks/#0", "wait 0.5");
+			g.ToWorld(1);
+			g.Do("click GridWorks/#0", "wait 0.5");
 			Assert.True(On(g, "WinDetail"));
 			Assert.Equal("w1_t02_n0001_u1_s0_full", Sprite(g, "ImgDetail"));
 			Assert.True(On(g, "BtnDetailCheckOn") && !On(g, "BtnDetailCheckOff"));
@@ -121,7 +122,8 @@ namespace Tests
 		{
 			using var g = new GameRun();
 			string f = Work(1, 1, 1);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5", "click GridWorks/#0", "wait 0.5");
+			g.ToWorld(1);
+			g.Do("click GridWorks/#0", "wait 0.5");
 			Assert.Equal(1, Stars(g));
 			var bands = new[] { (-170, 0), (-128, 0), (-127, 1), (-53, 1), (-52, 2), (75, 2), (76, 3), (170, 3) };
 			foreach (var (x, n) in bands)
@@ -145,7 +147,8 @@ namespace Tests
 			using var g = new GameRun();
 			Work(1, 1);
 			Work(1, 2);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5", "click GridWorks/#0", "wait 0.5", "click BtnDelete");
+			g.ToWorld(1);
+			g.Do("click GridWorks/#0", "wait 0.5", "click BtnDelete");
 			Assert.True(On(g, "WinDetailDelete"));
 			g.Do("click BtnDeleteNo");
 			Assert.False(On(g, "WinDetailDelete"));
@@ -161,7 +164,8 @@ namespace Tests
 		{
 			using var g = new GameRun();
 			Work(3, 1);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld3", "wait 0.5", "click BtnPaint", "wait 0.5");
+			g.ToWorld(3);
+			g.Do("click BtnPaint", "wait 0.5");
 			Assert.True(On(g, "WinType"));
 			Transform types = g.Find("GridTypes").transform;
 			Assert.Equal(6, types.childCount);
@@ -178,7 +182,8 @@ namespace Tests
 		{
 			using var g = new GameRun();
 			Work(2, 1);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld2", "wait 0.5", "click BtnPlay", "wait 1.5");
+			g.ToWorld(2);
+			g.Do("click BtnPlay", "wait 1.5");
 			Assert.Equal(AndroidInfo.Scene_04Play, Host.ActiveScene);
 			Assert.Equal(2, AndroidInfo.getWorld());
 			g.Do("click BtnBack", "wait 1.5", "key Escape", "wait 1.5");
@@ -190,7 +195,8 @@ namespace Tests
 		{
 			using var g = new GameRun();
 			Work(1, 1);
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5", "click BtnSort", "key Escape");
+			g.ToWorld(1);
+			g.Do("click BtnSort", "key Escape");
 			Assert.False(On(g, "WinSort"));
 			Assert.True(On(g, "WinWorks"));
 			g.Do("click BtnPaint", "wait 0.5", "click GridTypes/#0", "wait 0.5", "key Escape", "wait 0.15", "key Escape", "wait 0.5");

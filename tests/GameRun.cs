@@ -42,6 +42,12 @@ namespace Tests
 			}
 		}
 
+		// From the title: start, then a world on the choice scene.
+		public void ToWorld(int world)
+		{
+			Do("click BtnStart", "wait 1.5", "click BtnWorld" + world, "wait 0.5");
+		}
+
 		public string Printed { get { return printed.ToString(); } }
 
 		public GameObject Find(string name)

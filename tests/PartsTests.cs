@@ -10,7 +10,8 @@ namespace Tests
 	{
 		static void ToPaint(GameRun g)
 		{
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5", "click GridTypes/#0", "wait 0.5", "click BtnNurikata0", "wait 1.5");
+			g.ToWorld(1);
+			g.Do("click GridTypes/#0", "wait 0.5", "click BtnNurikata0", "wait 1.5");
 		}
 
 		static void Finger(GameObject go, PointerKind kind) { Host.Pointer(go, kind, Host.ScreenPoint(go)); }
@@ -41,7 +42,8 @@ namespace Tests
 		{
 			using var g = new GameRun();
 			AndroidInfo.addNewWork(1, 1, new Texture2D(8, 8));
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5", "click GridWorks/#0", "wait 0.5");
+			g.ToWorld(1);
+			g.Do("click GridWorks/#0", "wait 0.5");
 			Assert.True(g.Find("WinDetail").activeSelf);
 			g.Do("down PanelStar 150 0");
 			Assert.Contains("image=star_on", Host.Tree(g.Find("ImgStar3")));
@@ -219,7 +221,8 @@ namespace Tests
 		{
 			using var g = new GameRun();
 			FadeManager first = FadeManager.Instance;
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld1", "wait 0.5", "click GridTypes/#0", "wait 0.5");
+			g.ToWorld(1);
+			g.Do("click GridTypes/#0", "wait 0.5");
 			Assert.Same(first, FadeManager.Instance);
 			Assert.Single(Object.FindObjectsOfType<FadeManager>());
 			Assert.Contains(SceneManager.GetActiveScene().GetRootGameObjects(), r => r.name == "FadeManager" && r.GetComponent<FadeManager>() == null);

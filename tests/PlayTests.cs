@@ -17,7 +17,7 @@ namespace Tests
 
 		static void Go(GameRun g, int world, params string[] more)
 		{
-			g.Do("click BtnStart", "wait 1.5", "click BtnWorld" + world, "wait 0.5");
+			g.ToWorld(world);
 			g.Do(more);
 			g.Do("click BtnPlay", "wait 1");
 		}
