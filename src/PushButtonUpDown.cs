@@ -29,10 +29,10 @@ public class PushButtonUpDown : MonoBehaviour, IPointerDownHandler
         // The scene scale is kept as the rest size, unlike PushButtonCustomList.
         sizeF = recT.localScale;
         sizeT = sizeF * pushSize;
-        // x and z are set to 1 and only y follows pushSize. For example, a rest scale of (1,1,1)
-        // with pushSize 0.8 gives (1,0.8,1).
-        sizeT.x = 1.0f;	//縦方向だけ変化させる
-        sizeT.z = 1.0f;
+        // x and z keep the rest scale and only y follows pushSize. For example, a rest scale of
+        // (1,1,1) with pushSize 0.8 gives (1,0.8,1).
+        sizeT.x = sizeF.x;	//縦方向だけ変化させる
+        sizeT.z = sizeF.z;
 
         if (pushEffectTime > 0.0f)
         {

@@ -81,12 +81,18 @@ public class ResMng : MonoBehaviour
             }
             //ロードし終わった後にisDoneを確認し
             //できていなかったらnullが返る
-            if (!www.isDone)
+            // A finished load with an error also returns null. The request is disposed either way.
+            if (!www.isDone || !string.IsNullOrEmpty(www.error))
+            {
+                www.Dispose();
                 return null;
+            }
 
 
 
-            return www.texture;
+            Texture2D wwwTexture = www.texture;
+            www.Dispose();
+            return wwwTexture;
         }
     }
 }

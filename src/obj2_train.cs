@@ -132,6 +132,11 @@ public class obj2_train : MonoBehaviour
 			trains = new Transform[totalNum];
 			trains[0] = goTrainMain.transform;
 			trains[1] = goTrainSub.transform;
+			if(isUseOfMainAtTheLast && totalNum == 2){		// With two cars the second is already the tail, so it becomes the flipped engine too.
+				Destroy( goTrainSub.gameObject );
+				trains[1] = Instantiate( goTrainMain, Vector3.zero, Quaternion.identity, base.gameObject.transform	).transform;
+				trains[1].localScale = new Vector3( -1, 1, 1 );
+			}
 			for(var i=2; i < totalNum; i++){		//各車両ブロックを2ブロック目から生成する。最後尾も機関車の場合は反転した機関車を置く
 				GameObject goWk;
 				if(isUseOfMainAtTheLast && i == totalNum - 1){
@@ -154,7 +159,7 @@ public class obj2_train : MonoBehaviour
 
 		//　各Transformのスプライトレイヤーをセットする
 		for(int i = 0; i < totalNum; i++){
-			trains[i].gameObject.GetComponent<MeshRenderer>().sortingOrder = SortingLayer.NameToID("Temae");
+			trains[i].gameObject.GetComponent<MeshRenderer>().sortingLayerID = SortingLayer.NameToID("Temae");
 		}
 
 		//　線路を構築する

@@ -173,6 +173,8 @@ public class obj3_sea : MonoBehaviour {
 		transform.position = myPos;
 		transform.rotation = que;
 		transform.localScale = scale;
+		// Ends the grow-in started by Init, which would otherwise take the copy back to full size.
+		stm = firstScaleTime;
 	}
 
 	public void Touch() {
@@ -435,6 +437,8 @@ public class obj3_sea : MonoBehaviour {
 				ctrl.pleaseCopy(wk, transform.position, transform.rotation, transform.localScale);
 			}
 			olgLogic_Finish(false);
+			// setMoveAnime resets the scale to 1, so the shrunk size is set again and kept.
+			transform.localScale = new Vector3(olWk, olWk, olWk);
 		}
 	}
 

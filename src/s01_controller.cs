@@ -159,8 +159,8 @@ public class s01_controller : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Closes one window per call, credit before setting. True means the back key was used up and
-	/// must not quit.
+	/// Closes one window per call, credit before setting, then the purchase confirmation before
+	/// the shop. True means the back key was used up and must not quit.
 	/// </summary>
 	public bool closeSubWin() {
 		if (winCredit.activeSelf) {
@@ -168,6 +168,12 @@ public class s01_controller : MonoBehaviour {
 			return true;
 		} else if (winSetting.activeSelf) {
 			winSetting.SetActive (false);
+			return true;
+		} else if (winShopConfirm.activeSelf) {
+			actionConfirmOK ();
+			return true;
+		} else if (winShop.activeSelf) {
+			winShop.SetActive (false);
 			return true;
 		}
 		return false;

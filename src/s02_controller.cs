@@ -136,7 +136,7 @@ public class s02_controller : MonoBehaviour
             case _Gamen_Works:      //作品リストのバックボタン==worldへ戻る
                 if (winSort.activeSelf)
                 {
-                    winSort.SetActive(false);
+                    PushSortWinClose();
                 }
                 else
                 {

@@ -93,7 +93,12 @@ public class s04_controller : MonoBehaviour {
 	}
     public void PushBack()
     {
-        // Stops later back-key handling so a second press cannot start a second ad or scene load.
+        // Stops later back-key and back-button handling so a second press cannot start a second ad
+        // or scene load.
+        if (isUpdateDisable)
+        {
+            return;
+        }
         isUpdateDisable = true;
         asBgm.Stop();
         kickOpenInterstitial();

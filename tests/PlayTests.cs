@@ -145,6 +145,28 @@ namespace Tests
 			Assert.Equal(0, Objs.childCount);
 		}
 
+		// the express has an engine at both ends, also when it has only two cars; all cars on the front layer
+		[Fact]
+		public void Train_ExpressEndsWithAFlippedEngine_EvenWithTwoCars()
+		{
+			using var g = new GameRun();
+			Work(2, 2);
+			Go(g, 2);
+			var sizes = new HashSet<int>();
+			for (int y = 300; y <= 1700; y += 200)
+			{
+				g.Do("press 300 " + y, "move 800 " + y, "release 800 " + y);
+				Transform train = Objs.GetChild(Objs.childCount - 1);
+				int cars = train.childCount - 1;
+				sizes.Add(cars);
+				Transform tail = train.Find((cars - 1).ToString());
+				Assert.Equal(-1f, tail.localScale.x);
+				Assert.Equal(1.2f, tail.GetComponent<BoxCollider2D>().size.x);
+				Assert.Equal(SortingLayer.NameToID("Temae"), tail.GetComponent<MeshRenderer>().sortingLayerID);
+			}
+			Assert.Contains(2, sizes);
+		}
+
 		[Fact]
 		public void Train_TrackIsTheLineWithBothEndsOffScreen_AShortPressMakesNoTrain()
 		{
@@ -302,6 +324,18 @@ namespace Tests
 			Assert.Equal("play02(Clone)", copy.name);
 			Assert.True(Vector3.Distance(copy.position, c.position) < 0.1f);
 			Assert.Contains("sound: voice_sea_kurage", g.Printed);
+			// each tap leaves it and its copy 0.15 smaller (the newest copy is on top); from 0.5 down no more copies
+			for (float size = 0.85f; size > 0.3f; size -= 0.15f, copy = Objs.GetChild(Objs.childCount - 1))
+			{
+				g.Do("wait 1");
+				Assert.Equal(size, c.localScale.x, 3);
+				Assert.Equal(size, copy.localScale.x, 3);
+				c = copy;
+				n = Objs.childCount;
+				TapOn(c);
+				Host.Step();
+			}
+			Assert.Equal(n, Objs.childCount);
 		}
 
 		[Fact]

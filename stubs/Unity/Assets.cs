@@ -137,12 +137,14 @@ namespace UnityEngine
 		public float length { get; }
 	}
 
-	// Reads a local file at once (isDone is true straight away); a missing file gives no texture.
+	// Reads a local file at once (isDone is true straight away); a missing file gives an error and no texture.
 	public class WWW
 	{
 		byte[] m_Bytes;
 		public WWW(string url) { if (File.Exists(url)) m_Bytes = File.ReadAllBytes(url); }
 		public bool isDone { get { return true; } }
+		public string error { get { return m_Bytes == null ? "not found" : null; } }
+		public void Dispose() { m_Bytes = null; }
 		public Texture2D texture
 		{
 			get

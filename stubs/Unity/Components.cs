@@ -52,7 +52,7 @@ namespace UnityEngine
 		[SerializeField] internal bool m_Enabled = true;
 		internal Material m_Material;
 		[NonSerialized] bool m_Instanced;
-		public int sortingOrder;
+		public int sortingLayerID;
 		// The first read makes this renderer's own copy, as Unity does.
 		public Material material
 		{
