@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Choice scene (jobs 6-11): worlds, works list, detail, new picture, play, back, rating prompt.
+	// Choice scene: worlds, works list, detail, new picture, play, back, rating prompt.
 	public class ChoiceTests
 	{
 		// a saved work made by the game's own record writer, then ticked/starred as the game renames it

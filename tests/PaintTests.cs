@@ -101,7 +101,7 @@ namespace Tests
 			Application.streamingAssetsPath = dst;
 		}
 
-		// ---- one test per job ----
+		// ---- what the player does ----
 
 		[Fact]
 		public void Layout_CanvasFillsDrawAreaBetweenMasksAboveAdBand()

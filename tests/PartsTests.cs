@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// The shared parts (jobs 24-28), each through a scene that holds it.
+	// The shared parts, each through a scene that holds it.
 	public class PartsTests
 	{
 		static void ToPaint(GameRun g)
@@ -18,7 +18,7 @@ namespace Tests
 		static Color Col(GameRun g, string name) { return g.Find(name).GetComponent<Image>().color; }
 		static Vector3 Scale(GameRun g, string name) { return g.Find(name).transform.localScale; }
 
-		// ---- job 24: buttons and pointer forwarders ----
+		// ---- buttons and pointer forwarders ----
 		[Fact]
 		public void Buttons_SwellWhileHeldAndActAfterRelease_PlainButtonActsOnClick()
 		{
@@ -96,7 +96,7 @@ namespace Tests
 			Assert.False(g.Find("ColHistory1").activeSelf || g.Find("ColShadow1").activeSelf);
 		}
 
-		// ---- job 25: animation helpers ----
+		// ---- animation helpers ----
 		[Fact]
 		public void Anim_SwitchKnobSlides_TapEffectSpinsAndGoes()
 		{
@@ -170,7 +170,7 @@ namespace Tests
 			Assert.False(bl.gameObject.activeSelf);
 		}
 
-		// ---- job 26: sound ----
+		// ---- sound ----
 		[Fact]
 		public void Sound_ButtonsMusicOfEachSceneAndPaintTools()
 		{
@@ -202,7 +202,7 @@ namespace Tests
 			Assert.DoesNotContain("sound: voice_", after);
 		}
 
-		// ---- job 27: language ----
+		// ---- language ----
 		[Theory]
 		[InlineData("ja", "はじめる", "title_logo_ja")]
 		[InlineData("en", "Start", "title_logo_en")]
@@ -215,7 +215,7 @@ namespace Tests
 			Assert.Equal(new Vector2(600f, 300f), img.rectTransform.sizeDelta);
 		}
 
-		// ---- job 28: scene fades ----
+		// ---- scene fades ----
 		[Fact]
 		public void Fade_OneManagerSurvivesLoads_CopiesRemoveThemselves_SceneChangesMidFade()
 		{

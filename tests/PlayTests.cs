@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Play scene (jobs 19-23), reached as a player does: saved works, choice scene, world, Play.
+	// Play scene, reached as a player does: saved works, choice scene, world, Play.
 	public class PlayTests
 	{
 		const string PlayScene = AndroidInfo.Scene_04Play, ChoiceScene = AndroidInfo.Scene_02Choice;
@@ -29,7 +29,7 @@ namespace Tests
 		// the last interstitial was asked for that long ago
 		static void LastAd(int secondsAgo) { PlayerPrefs.SetString("prefKeyLastInterstitialDate", DateTime.UtcNow.AddSeconds(-secondsAgo).ToString(Define.dateFormat)); }
 
-		// ---- job 19: start ----
+		// ---- start ----
 		[Fact]
 		public void Start_ShowsTheWorldWithItsMusicAndCountsTheGame()
 		{
@@ -75,7 +75,7 @@ namespace Tests
 			Assert.Equal(-1, AndroidInfo.getUnoForPlay());
 		}
 
-		// ---- job 20: bugs ----
+		// ---- bugs ----
 		[Fact]
 		public void Bugs_TapOnEmptySpaceMakesACreatureThere_TapOnItReacts()
 		{
@@ -126,7 +126,7 @@ namespace Tests
 			}
 		}
 
-		// ---- job 21: trains ----
+		// ---- trains ----
 		[Fact]
 		public void Train_ADrawnLineMakesATrainThatRunsAlongAndGoesAway()
 		{
@@ -207,7 +207,7 @@ namespace Tests
 			Assert.Contains("sound: voice_train_t1_drag", g.Printed);
 		}
 
-		// ---- job 22: sea ----
+		// ---- sea ----
 		// one kind of sea creature; returns one fully on the screen
 		static Transform Sea(GameRun g, int type)
 		{
@@ -394,7 +394,7 @@ namespace Tests
 			Assert.Contains("sound: voice_sea_iruka", g.Printed);
 		}
 
-		// ---- job 23: back and the interstitial ad ----
+		// ---- back and the interstitial ad ----
 		[Fact]
 		public void Back_AfterMoreThanThreeGamesAsksForAnAd_ItFails_BackToChoice()
 		{

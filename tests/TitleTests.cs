@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Title scene (jobs 1-5): start, settings, credit, managers, shop.
+	// Title scene: start, settings, credit, managers, shop.
 	public class TitleTests
 	{
 		static bool On(GameRun g, string name) { return g.Find(name).activeInHierarchy; }
