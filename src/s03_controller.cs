@@ -160,14 +160,12 @@ public class s03_controller : MonoBehaviour
 	private bool isUpdateDisable = false;
 
 	//Awake
-	//=====ok
 	void Awake()
 	{
 		Application.targetFrameRate = 60;
 	}
 
 	//Start
-	//=====ok
 	void Start()
 	{
 		//サウンド
@@ -229,7 +227,6 @@ public class s03_controller : MonoBehaviour
 	//
 	//ディスプレイ用設定
 	//
-	//=====ok
 	private void setPanelSize()
 	{
 		//パネルサイズ
@@ -289,9 +286,7 @@ public class s03_controller : MonoBehaviour
 	{
 		return new Vector2( Mathf.Ceil(x) , Mathf.Ceil(y));
 	}
-//★version7.1.2
 	//カラーピッカー初期化
-	//=====ok
 	private void initColorPicker()
 	{
 		//明るさ
@@ -315,9 +310,7 @@ public class s03_controller : MonoBehaviour
 		colorPickerHistoryCurrent = colorPickerHistory[0];
 	}
 
-//★version7.1.2
 	//カラーピッカー画像が変化した時
-	//=====ok
 	private void setColorPickerImage( int add)
 	{
 		//画像位置
@@ -341,9 +334,7 @@ public class s03_controller : MonoBehaviour
 		Resources.UnloadUnusedAssets();
 	}
 
-//★version7.1.2
 	//カラーピッカー：明るさ変更
-	//=====ok
 	private void setColorPickerImgColor( float v)
 	{
 		//明るさ
@@ -358,9 +349,7 @@ public class s03_controller : MonoBehaviour
 		imgColPickerUpper.color = colCpUpper;
 	}
 
-//★version7.1.2
 	//カラーピッカー：タッチ色の取得
-	//=====ok
 	private void getColorPickerTouchCol( Vector2 v)
 	{
 		//タッチ座標
@@ -404,7 +393,6 @@ public class s03_controller : MonoBehaviour
 		isColorPickerTouch = true;
 	}
 
-//★version7.1.2
 	//カラーピッカー：閉じる
 	//-1は色指定なしの閉じる指定
 	private void colorPickeClose( int num)
@@ -458,9 +446,7 @@ public class s03_controller : MonoBehaviour
 		}
 	}
 
-//★version7.1.2
 	//ボタン初期化
-	//=====ok
 	private void initButtons()
 	{
 		int idx = AndroidInfo.getPenSelect();
@@ -507,14 +493,12 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//選んだ色を適応
-	//=====ok
 	public void setColor( Color c)
 	{
 		//色を保存
 		AndroidInfo.setPalleteColor( c );
 		guiColorSet( c );
 	}
-	//=====ok
 	private void guiColorSet( Color c)
 	{
 		for( int i=0; i<csPenTools.Length; i++)
@@ -525,7 +509,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//完成保存
-	//=====ok
 	private void compSave()
 	{
 		winCompleteMask.SetActive( true);
@@ -534,7 +517,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//完成保存確認
-	//=====ok
 	IEnumerator compCheck()
 	{
 		while( !pcCCCtrl.isCompleteSaveOk())
@@ -545,7 +527,7 @@ public class s03_controller : MonoBehaviour
 		//サブウィンドウを閉じる
 		allSubWinClose();
 
-		winPenSizeBack.SetActive( false); //★version7
+		winPenSizeBack.SetActive( false);
 		btnZoomPlus.SetActive( false);
 		btnZoomMinus.SetActive( false);
 		btnZoomEnd.SetActive( false);
@@ -603,7 +585,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//リセット
-	//=====ok
 	private void reset()
 	{
 		winCompleteMask.SetActive( true);
@@ -615,49 +596,41 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//戻る
-	//=====ok
 	private void back()
 	{
 		winCompleteMask.SetActive( true);
 		gotoBack();
 	}
 
-//★version7.1.2
 	//プレイ画面へ
-	//=====ok
 	private void gotoPlay()
 	{
 		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel( AndroidInfo.Scene_04Play , 0.6f);
 	}
 	//本画面にリロード
-	//=====ok
 	private void reload()
 	{
 		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel( AndroidInfo.Scene_03Paint , 0.6f);
 	}
 	//選択画面に戻る
-	//=====ok
 	private void gotoBack()
 	{
 		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel( AndroidInfo.Scene_02Choice , 0.6f);
 	}
 
 	//一般ボタンのクリックSE再生
-	//=====ok
 	public void PushSound()
 	{
 		snd.PlaySoundSE( mainSound._SE_BUTTON );
 	}
 
 	//ペンSEだけ鳴らす
-	//=====ok
 	public void PushSound_Pen()
 	{
 		snd.PlaySoundSE( mainSound._SE_BUTTON_PEN );
 	}
 
 	//一時停止押下げ
-	//=====ok
 	public void PushBack()
 	{
 		//完成後は処理なし
@@ -678,9 +651,7 @@ public class s03_controller : MonoBehaviour
 		}
 	}
 
-//★version7.1.2
 	//ペンツール選択（引数：ペン番号）
-	//=====ok
 	public void PushTool( string s)
 	{
 		//エラーチェック
@@ -724,16 +695,13 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//UNDO
-	//=====ok
 	public void PushUndo()
 	{
 		pcCCCtrl.Undo();
 		csUndo.btnSet( pcCCCtrl.UndoManager.HasUndo());
 	}
 
-//★version7.1.2
 	//パレット押下
-	//=====ok
 	public void PushPallete()
 	{
 		//タッチ無効化
@@ -753,19 +721,16 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//ペンサイズ押下
-	//=====ok
 	public void PushPenSize()
 	{
 		winPenSizeBack.SetActive( true );
 	}
 	//ペンサイズ戻る
-	//=====ok
 	public void PushPenSizeWinClose()
 	{
-		winPenSizeBack.SetActive( false ); //★version7
+		winPenSizeBack.SetActive( false );
 	}
 	//ペンサイズ選択
-	//=====ok
 	public void PushPenSizeChoice( string s)
 	{
 		//エラーチェック
@@ -781,20 +746,17 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//画像拡大押下開始（[*]拡大場所）
-	//=====ok
 	public void PushZoomOn( string s)
 	{
 		//キャンバス拡大
 		pcSCCtrl.zoomStart( AndroidInfo.tryParse( s , 1));
 	}
 	//画像拡大押下終了
-	//=====ok
 	public void PushZoomOff( string s)
 	{
 		pcSCCtrl.zoomEnd();
 	}
 	//画像拡大継続終了
-	//=====ok
 	public void PushZoomEnd()
 	{
 		int idx = AndroidInfo.getPrevPenSelect();
@@ -810,7 +772,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//メニュー押下
-	//=====ok
 	public void PushMenu()
 	{
 		//ＵＩ有効化
@@ -819,7 +780,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//メニュー：ペイント終了
-	//=====ok
 	public void PushPaintEnd()
 	{
 		winNo = 2;
@@ -828,7 +788,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//メニュー：ペイントリセット
-	//=====ok
 	public void PushPaintReset()
 	{
 		winNo = 3;
@@ -837,7 +796,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//メニュー：ペイント完成
-	//=====ok
 	public void PushComplete()
 	{
 		winNo = 4;
@@ -845,7 +803,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//子ウィンドウからメニューに戻る
-	//=====ok
 	public void PushSubWinClose()
 	{
 		switch( winNo)
@@ -873,7 +830,6 @@ public class s03_controller : MonoBehaviour
 				winNo  = 0;
 				break;
 
-//★version7.1.2
 			//カラーピッカーから閉じる
 			case 5:
 				colorPickeClose(-1);
@@ -884,7 +840,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//はい
-	//=====okok
 	public void PushYes()
 	{
 		switch( winNo)
@@ -911,15 +866,12 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//いいえ
-	//=====ok
 	public void PushNo()
 	{
 		PushSubWinClose();
 	}
 
-//★version7.1.2
 	//カラーピッカー：履歴の色を選んだ
-	//=====ok
 	public void PushCpColHistory( string arg)
 	{
 		//エラーチェック
@@ -931,44 +883,36 @@ public class s03_controller : MonoBehaviour
 		winNo = 0;
 	}
 
-//★version7.1.2
 	//色ピッカー：画像内押した時
-	//=====ok
 	public void CpImgDown( Vector2 v)
 	{
 		//色を取得
 		getColorPickerTouchCol( v );
 	}
 	//色ピッカー：画像内ドラッグ中
-	//=====ok
 	public void CpImgDrag( Vector2 v)
 	{
 		//色を取得
 		getColorPickerTouchCol( v );
 	}
 	//色ピッカー：画像内指から離れた
-	//=====ok
 	public void CpImgOver( Vector2 v)
 	{
 		// ・UIからも参照しているので離れた時に、何もしないが必要
 	}
 
-//★version7.1.2
 	//明るさ：変化した
-	//=====ok
 	public void ChangeCpSlider( float val)
 	{
 		setColorPickerImgColor( val);
 	}
 
 	//★『左』が押された
-	//=====ok
 	public void PushCpLeft()
 	{
 		setColorPickerImage(-1);
 	}
 	//★『右』が押された
-	//=====ok
 	public void PushCpRight()
 	{
 		setColorPickerImage(1);
@@ -990,7 +934,6 @@ public class s03_controller : MonoBehaviour
 	}
 
 	//Update関数
-	//=====ok
 	void Update()
 	{
 		//処理無効
