@@ -118,7 +118,7 @@ public class obj2_train : MonoBehaviour
 		speedUpDownTime = 0;
 
 		//　指定された範囲からランダムに車両数を決める
-		base.gameObject.transform.position = points[0];		//初期出現位置をセットする
+		gameObject.transform.position = points[0];		//初期出現位置をセットする
 		// The upper bound of Random.Range for int is exclusive, so the +1 makes the count fall
 		// within minTrainNum to maxTrainNum, both included.
 		totalNum = Random.Range( minTrainNum-1, maxTrainNum-1 +1) +1;	//これから生成する、車両の数
@@ -134,17 +134,17 @@ public class obj2_train : MonoBehaviour
 			trains[1] = goTrainSub.transform;
 			if(isUseOfMainAtTheLast && totalNum == 2){		// With two cars the second is already the tail, so it becomes the flipped engine too.
 				Destroy( goTrainSub.gameObject );
-				trains[1] = Instantiate( goTrainMain, Vector3.zero, Quaternion.identity, base.gameObject.transform	).transform;
+				trains[1] = Instantiate( goTrainMain, Vector3.zero, Quaternion.identity, gameObject.transform	).transform;
 				trains[1].localScale = new Vector3( -1, 1, 1 );
 			}
 			for(var i=2; i < totalNum; i++){		//各車両ブロックを2ブロック目から生成する。最後尾も機関車の場合は反転した機関車を置く
 				GameObject goWk;
 				if(isUseOfMainAtTheLast && i == totalNum - 1){
-					goWk = Instantiate( goTrainMain, Vector3.zero, Quaternion.identity, base.gameObject.transform	);
+					goWk = Instantiate( goTrainMain, Vector3.zero, Quaternion.identity, gameObject.transform	);
 					// The flipped engine faces backwards when used as the tail car.
 					goWk.transform.localScale = new Vector3( -1, 1, 1 );
 				}else{
-					goWk = Instantiate( goTrainSub, Vector3.zero, Quaternion.identity, base.gameObject.transform	);
+					goWk = Instantiate( goTrainSub, Vector3.zero, Quaternion.identity, gameObject.transform	);
 				}
 				trains[i] = goWk.transform;
 			}
@@ -163,7 +163,7 @@ public class obj2_train : MonoBehaviour
 		}
 
 		//　線路を構築する
-		lineSenro.transform.parent = base.gameObject.transform;
+		lineSenro.transform.parent = gameObject.transform;
 		lineSenro.transform.SetAsFirstSibling();
 		
 		lineRend = lineSenro.GetComponent<LineRenderer> ();
@@ -459,8 +459,8 @@ public class obj2_train : MonoBehaviour
 	// 現在の点とその前後の点から、指定位置に最も近い点を求める。
 	void getNear(Vector3 v, ref int p){
 		gnLen = Vector3.Distance(points[p],v);
-		gnLen1 = p > 0 ? Vector3.Distance(points[p-1], v) : System.Single.PositiveInfinity;
-		gnLen2 = p < maxLineCount-1 ? Vector3.Distance(points[p+1], v) : System.Single.PositiveInfinity;
+		gnLen1 = p > 0 ? Vector3.Distance(points[p-1], v) : float.PositiveInfinity;
+		gnLen2 = p < maxLineCount-1 ? Vector3.Distance(points[p+1], v) : float.PositiveInfinity;
 		if(gnLen1 < gnLen2){
 			if(gnLen1 < gnLen){
 				gnLen = gnLen1;

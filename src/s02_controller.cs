@@ -128,7 +128,7 @@ public class s02_controller : MonoBehaviour
         switch (gamenNo)
         {
             case _Gamen_World:      //worldのバックボタン==titleへ戻る
-                SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel(AndroidInfo.Scene_01Title, 0.6f);
+                FadeManager.Instance.LoadLevel(AndroidInfo.Scene_01Title, 0.6f);
                 // Stops Update so the back key cannot fire again while the title scene is fading
                 // in.
                 isUpdateDisable = true;
@@ -193,7 +193,7 @@ public class s02_controller : MonoBehaviour
     public void PushPlay()
     {
         AndroidInfo.setWorld(cWorld);
-        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel(AndroidInfo.Scene_04Play, 0.6f);
+        FadeManager.Instance.LoadLevel(AndroidInfo.Scene_04Play, 0.6f);
     }
     public void PushSort()
     {
@@ -303,7 +303,7 @@ public class s02_controller : MonoBehaviour
         AndroidInfo.setWorld(cWorld);
         AndroidInfo.setType(cType);
         AndroidInfo.setNurieType(AndroidInfo.tryParse(n, 0));
-        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel(AndroidInfo.Scene_03Paint, 0.6f);
+        FadeManager.Instance.LoadLevel(AndroidInfo.Scene_03Paint, 0.6f);
     }
     /// <summary>
     /// This only starts the flash. The panel swap happens in Update at the flash peak.

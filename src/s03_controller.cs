@@ -605,17 +605,17 @@ public class s03_controller : MonoBehaviour
 	//プレイ画面へ
 	private void gotoPlay()
 	{
-		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel( AndroidInfo.Scene_04Play , 0.6f);
+		FadeManager.Instance.LoadLevel( AndroidInfo.Scene_04Play , 0.6f);
 	}
 	//本画面にリロード
 	private void reload()
 	{
-		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel( AndroidInfo.Scene_03Paint , 0.6f);
+		FadeManager.Instance.LoadLevel( AndroidInfo.Scene_03Paint , 0.6f);
 	}
 	//選択画面に戻る
 	private void gotoBack()
 	{
-		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel( AndroidInfo.Scene_02Choice , 0.6f);
+		FadeManager.Instance.LoadLevel( AndroidInfo.Scene_02Choice , 0.6f);
 	}
 
 	//一般ボタンのクリックSE再生

@@ -228,6 +228,6 @@ public class s04_controller : MonoBehaviour {
     void CloseInterstitial() {
 		MyDebug.Log("CloseInterstitial");
 		isLoadAdmob = false;
-        SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel(AndroidInfo.Scene_02Choice, 0.6f);
+        FadeManager.Instance.LoadLevel(AndroidInfo.Scene_02Choice, 0.6f);
 	}
 }

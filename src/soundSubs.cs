@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class soundSubs : MonoBehaviour
 {
@@ -25,8 +24,6 @@ public class soundSubs : MonoBehaviour
     /// Uses the same rule as mainSound: -1 silences, and any other value plays.
     /// </summary>
     private int isSound = 1;
-
-    private static Dictionary<string, int> fo;
 
     /// <summary>
     /// Must run before any playback, because aSrc is assigned only here.
