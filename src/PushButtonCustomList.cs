@@ -23,11 +23,6 @@ public class PushButtonCustomList : MonoBehaviour, IPointerClickHandler
     private float tm;
 
     private float effectTime = 0.1f;
-    /// <summary>
-    /// PI2 holds π, not 2π, so sin(tm) makes one half-cycle from 0 to 1 and back to 0. The scale
-    /// goes out to sizeT and back once.
-    /// </summary>
-    private float PI2 = Mathf.PI;
 
     void Awake()
     {
@@ -78,13 +73,13 @@ public class PushButtonCustomList : MonoBehaviour, IPointerClickHandler
             return;
         }
 
-        // For example, with effectTime 0.1 at 60 fps each frame adds about 0.52, so π is reached
-        // after about 6 frames.
-        tm += PI2 * Time.deltaTime / effectTime;
+        // Half a sine cycle, so the scale goes out to sizeT and back once. For example, with
+        // effectTime 0.1 at 60 fps each frame adds about 0.52, so π is reached after about 6 frames.
+        tm += Mathf.PI * Time.deltaTime / effectTime;
 
         recT.localScale = Vector3.Lerp(sizeF, sizeT, Mathf.Sin(tm));
 
-        if (tm >= PI2)
+        if (tm >= Mathf.PI)
         {
             recT.localScale = sizeF;
             if (go != null)

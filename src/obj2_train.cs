@@ -176,9 +176,9 @@ public class obj2_train : MonoBehaviour
 		//　各車両の配置を始点に置く
 		mainPos = 0;
 		lengthFromPos = 0;
-		for(int gteban = 0; gteban < totalNum; gteban++){
-			trains[gteban].position = points[0];
-			trains[gteban].rotation = Quaternion.Euler(0, 0, degrees[0]);
+		for(int i = 0; i < totalNum; i++){
+			trains[i].position = points[0];
+			trains[i].rotation = Quaternion.Euler(0, 0, degrees[0]);
 		}
 
 		//　update での 処理対象処理を動かす

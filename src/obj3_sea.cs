@@ -383,12 +383,12 @@ public class obj3_sea : MonoBehaviour {
 		transform.rotation = Quaternion.Euler(0f, 0f, isRotationFloat ? deg - bodyOrientationDeg + degFR : roll);
 	}
 
-	void olgLogic_Init() {
+	void orgLogic_Init() {
 		olBkPos = transform.position;
 		olBkQue = transform.rotation;
 		olBkScl = transform.localScale;
 	}
-	void olgLogic_Finish(bool isRestore) {
+	void orgLogic_Finish(bool isRestore) {
 		if(isRestore) {
 			transform.position = olBkPos;
 			transform.rotation = olBkQue;
@@ -399,7 +399,7 @@ public class obj3_sea : MonoBehaviour {
 
 	void orgLogic_tako(bool isInit) {
 		if (isInit) {
-			olgLogic_Init();
+			orgLogic_Init();
 			olConstTime = 2f;
 			olConstNum = 1f;
 			olConstXmin = 0.5f;
@@ -414,7 +414,7 @@ public class obj3_sea : MonoBehaviour {
 			// here, stretching x while squashing y, then swapping.
 			olTm += olEnd * (Time.deltaTime / olConstTime);
 			if(olTm >= olEnd) {
-				olgLogic_Finish(true);
+				orgLogic_Finish(true);
 				return;
 			}
 			olSin = Mathf.Sin(olTm);
@@ -426,7 +426,7 @@ public class obj3_sea : MonoBehaviour {
 
 	void orgLogic_kurage(bool isInit) {
 		if (isInit) {
-			olgLogic_Init();
+			orgLogic_Init();
 		} else {
 			// Each touch shrinks by 0.15 and asks the controller for a copy at the new pose; at
 			// 0.5 or below no copy is made, and it always ends after one frame.
@@ -436,7 +436,7 @@ public class obj3_sea : MonoBehaviour {
 				transform.localScale = new Vector3(olWk, olWk, olWk);
 				ctrl.pleaseCopy(wk, transform.position, transform.rotation, transform.localScale);
 			}
-			olgLogic_Finish(false);
+			orgLogic_Finish(false);
 			// setMoveAnime resets the scale to 1, so the shrunk size is set again and kept.
 			transform.localScale = new Vector3(olWk, olWk, olWk);
 		}
@@ -479,7 +479,7 @@ public class obj3_sea : MonoBehaviour {
 
 	void orgLogic_kame(bool isInit) {
 		if (isInit) {
-			olgLogic_Init();
+			orgLogic_Init();
 			// The head must be tapped 2 to 5 times. Taps count only once the hide clip has
 			// finished.
 			olCnt = Random.Range(2, 6);
@@ -532,7 +532,7 @@ public class obj3_sea : MonoBehaviour {
 				}
 			} else {
 				if (!anm.isPlaying) {
-					olgLogic_Finish(true);
+					orgLogic_Finish(true);
 				}
 			}
 		}
@@ -540,7 +540,7 @@ public class obj3_sea : MonoBehaviour {
 
 	void orgLogic_iruka(bool isInit) {
 		if (isInit) {
-			olgLogic_Init();
+			orgLogic_Init();
 			olConstTime = 2f;
 			olConstNum = 3f;
 			olConstDeg = 2.5f;
@@ -555,7 +555,7 @@ public class obj3_sea : MonoBehaviour {
 			olLerpTm += Time.deltaTime / olConstTime;
 			olTm = AndroidInfo.myLerp3(olStart, olEnd, olLerpTm);
 			if (olLerpTm >= 1f) {
-				olgLogic_Finish(true);
+				orgLogic_Finish(true);
 				return;
 			}
 			olScaleV.x = olVec.x + Mathf.Cos(olTm) * olConstDeg;
@@ -567,7 +567,7 @@ public class obj3_sea : MonoBehaviour {
 
 	void orgLogic_wakame(bool isInit) {
 		if (isInit) {
-			olgLogic_Init();
+			orgLogic_Init();
 			olConstTime = 1f;
 			olConstNum = 3f;
 			olConstXmin = 0.7f;
@@ -582,7 +582,7 @@ public class obj3_sea : MonoBehaviour {
 		} else {
 			olTm += olEnd * (Time.deltaTime / olConstTime);
 			if(olTm >= olEnd) {
-				olgLogic_Finish(true);
+				orgLogic_Finish(true);
 				return;
 			}
 			olSin = Mathf.Sin(olTm);

@@ -33,7 +33,7 @@ public class pushButtonCustom : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 	/// <summary>
 	/// tm is a phase from 0 to π/2, and scale follows sin(tm), easing both growth and shrinking.
 	/// </summary>
-	float PI2 = Mathf.PI/2.0f;
+	float halfPI = Mathf.PI/2.0f;
 
 
     void Awake()
@@ -79,13 +79,13 @@ public class pushButtonCustom : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 		switch(btnStatus)
 		{
 			case 1:
-				if(tm<PI2)
+				if(tm<halfPI)
 				{
 					// Example: an effectTime of 0.15 s takes about 0.15 s to reach full size.
-					tm += PI2 * Time.deltaTime / effectTime;
-					if(tm >= PI2)
+					tm += halfPI * Time.deltaTime / effectTime;
+					if(tm >= halfPI)
 					{
-						tm = PI2;
+						tm = halfPI;
 						recT.localScale = sizeT;
 					}
 					else {
@@ -96,7 +96,7 @@ public class pushButtonCustom : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 			case 2:
 				if(tm>0.0f)
 				{
-					tm -= PI2 * Time.deltaTime / effectTime;
+					tm -= halfPI * Time.deltaTime / effectTime;
 					if(tm<=0.0f)
 					{
 						recT.localScale = sizeF;

@@ -123,7 +123,7 @@ public class s03_controller : MonoBehaviour
 	private mainSound snd;
 
 	//デザインベースWH
-	private Vector2 desingBaseWH = new Vector2();
+	private Vector2 designBaseWH = new Vector2();
 
 	//ウィンドウ番号
 	private int winNo = 0;
@@ -179,7 +179,7 @@ public class s03_controller : MonoBehaviour
 		sndSubs.Init();
 
 		//ボディ広告サイズ設定
-		desingBaseWH = AndroidInfo.setBodyAdSize( panelBody , panelAd , scrInfo.cnvW , scrInfo.AdSize2 );
+		designBaseWH = AndroidInfo.setBodyAdSize( panelBody , panelAd , scrInfo.cnvW , scrInfo.AdSize2 );
 
 		//設定
 		setPanelSize();
@@ -249,7 +249,7 @@ public class s03_controller : MonoBehaviour
 		float ox = panelBody.transform.localScale.x;
 
 		//左右サイズ
-		float lrThickness = (scrInfo.cnvW - desingBaseWH.x * ox);
+		float lrThickness = (scrInfo.cnvW - designBaseWH.x * ox);
 		panelMaskLRTB[0].sizeDelta = setXY( lrThickness / 2.0f , panelMaskLRTB[0].sizeDelta.y);
 		panelMaskLRTB[1].sizeDelta = setXY( lrThickness / 2.0f , panelMaskLRTB[1].sizeDelta.y);
 
@@ -395,7 +395,7 @@ public class s03_controller : MonoBehaviour
 
 	//カラーピッカー：閉じる
 	//-1は色指定なしの閉じる指定
-	private void colorPickeClose( int num)
+	private void colorPickerClose( int num)
 	{
 		if( num < 0)
 		{
@@ -832,7 +832,7 @@ public class s03_controller : MonoBehaviour
 
 			//カラーピッカーから閉じる
 			case 5:
-				colorPickeClose(-1);
+				colorPickerClose(-1);
 				winColorPicker.SetActive( false);
 				winNo = 0;
 				break;
@@ -878,7 +878,7 @@ public class s03_controller : MonoBehaviour
 		int idx = AndroidInfo.tryParse( arg , -1);
 
 		//色履歴を更新して閉じる
-		colorPickeClose( idx );
+		colorPickerClose( idx );
 		winColorPicker.SetActive( false);
 		winNo = 0;
 	}
