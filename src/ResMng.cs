@@ -42,10 +42,9 @@ public class ResMng : MonoBehaviour
         if (File.Exists(fullFilename))
         {
 
-            byte[] filedata = { };
             FileStream fs = new FileStream(fullFilename, FileMode.Open, FileAccess.Read);
             BinaryReader bin = new BinaryReader(fs);
-            filedata = bin.ReadBytes((int)bin.BaseStream.Length);
+            byte[] filedata = bin.ReadBytes((int)bin.BaseStream.Length);
             bin.Close();
 
             // The 1x1 size is only a starting size, because LoadImage resizes the texture to the

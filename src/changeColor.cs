@@ -28,8 +28,8 @@ UnityEngine.EventSystems.IPointerClickHandler
     {
         myImg = gameObject.GetComponent<Image>();
         recT = gameObject.GetComponent<RectTransform>();
-        sizeF = (Vector3.one);
-        sizeT = (Vector3.one) * pushSize;
+        sizeF = Vector3.one;
+        sizeT = Vector3.one * pushSize;
         if (pushEffectTime > 0.0f)
         {
             effectTime = pushEffectTime;

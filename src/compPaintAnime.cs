@@ -69,7 +69,7 @@ public class compPaintAnime : MonoBehaviour
 
     public bool isCompleteAnimeOk()
     {
-        return (Status == 99) ? true : false;
+        return Status == 99;
     }
 
 

@@ -304,7 +304,7 @@ public class obj1_bug : MonoBehaviour
 				}
 				// The reaction lasts a random time between animeTimeF and animeTimeT; ttmMax keeps
 				// the full length so the side-step curve can be read by progress.
-				ttm = ttmMax = UnityEngine.Random.Range(utp.animeTimeF, utp.animeTimeT);
+				ttm = ttmMax = Random.Range(utp.animeTimeF, utp.animeTimeT);
 				if(utp.voiceNo != soundVoice.BUG_VOICES.NOTHING){
 					if(eyeNo != -1)
 						scr.csSoundVoice.PlayVoiceBugs( utp.voiceNo, eyeNo );

@@ -268,7 +268,7 @@ public class s01_controller : MonoBehaviour {
 	public void PushShop() {
 		winShop.SetActive (true);
 		// Requires a Purchaser object in the scene.
-		string price = (GameObject.Find("Purchaser").GetComponent<Valrelio.EduApp35.Purchaser> () as Valrelio.EduApp35.Purchaser).GetPrice (Valrelio.EduApp35.Purchaser.kProductIDNoadsPack);
+		string price = GameObject.Find("Purchaser").GetComponent<Valrelio.EduApp35.Purchaser> ().GetPrice (Valrelio.EduApp35.Purchaser.kProductIDNoadsPack);
 
 		if (AndroidInfo.isJapanLang ()) {
 			winShop.transform.Find ("PanelWin/BtnBuy/Text").GetComponent<Text> ().text = "「広告なし」を購入 " + price;

@@ -247,8 +247,7 @@ public class s02_controller : MonoBehaviour
         {
             if (workfiles[i].no == wn)
             {
-                bool fIsUse = workfiles[i].isUse;
-                fIsUse = !fIsUse;
+                bool fIsUse = !workfiles[i].isUse;
                 // setDetailInfo returns a file name that is stored back on the work. Later renames
                 // and deletes use that stored name.
                 string fname = AndroidInfo.setDetailInfo(workfiles[i].fileName, fIsUse, workfiles[i].star);
@@ -602,7 +601,7 @@ public class s02_controller : MonoBehaviour
                     // elapsed, and the prompt is shown.
                     DateTime.TryParseExact(lastPleaseDate, Valrelio.EduApp35.Define.dateFormat, null, System.Globalization.DateTimeStyles.None, out dt);
 
-                    if (((DateTime.UtcNow) - dt).TotalMinutes >= PlatformUtility.getPleaseRateInterval())
+                    if ((DateTime.UtcNow - dt).TotalMinutes >= PlatformUtility.getPleaseRateInterval())
                     {
                         PlayerPrefs.SetString("prefKeyLastPleaseDate", System.DateTime.UtcNow.ToString(Valrelio.EduApp35.Define.dateFormat));
                         PlayerPrefs.Save();

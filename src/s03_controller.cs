@@ -138,7 +138,7 @@ public class s03_controller : MonoBehaviour
 	private Color colCpImg = new Color();
 
 	//色ピッカー：画像値
-	private float fCpVal = new float();
+	private float fCpVal = 0.0f;
 
 	//色見本
 	private Color[] colorPickerHistory;
@@ -258,9 +258,7 @@ public class s03_controller : MonoBehaviour
 		panelMaskLRTB[3].sizeDelta = setXY( panelMaskLRTB[3].sizeDelta.x, scrInfo.AdSize2 + (pbt_y + py + pt2_y) * ox);
 
 		//panelBodyの横いっぱいに描画エリアを表示するようにカメラのOrthographicSizeを増やす
-		float tmp1 = (float)scrInfo.cnvW;
-		float tmp2 = panelDrawArea.rect.width * ox;
-		cam.orthographicSize *= tmp1 / tmp2;
+		cam.orthographicSize *= scrInfo.cnvW / (panelDrawArea.rect.width * ox);
 		panelDrawArea.gameObject.GetComponent<Image>().enabled = false;
 
 		//カメラ位置半分
@@ -477,9 +475,9 @@ public class s03_controller : MonoBehaviour
 		{
 			csPenTools[i].penSelectForce( i == idx );
 		}
-		btnZoomPlus.SetActive( (idx == 6) ? true : false);
-		btnZoomMinus.SetActive( (idx == 6) ? true : false);
-		btnZoomEnd.SetActive( (idx == 6) ? true : false);
+		btnZoomPlus.SetActive( idx == 6);
+		btnZoomMinus.SetActive( idx == 6);
+		btnZoomEnd.SetActive( idx == 6);
 
 		//ペン太さ
 		idx = AndroidInfo.getPenSize();
@@ -665,9 +663,9 @@ public class s03_controller : MonoBehaviour
 		AndroidInfo.setPenSelect( idx );
 
 		//拡大削除ボタン
-		btnZoomPlus.SetActive((idx == 6) ? true : false);
-		btnZoomMinus.SetActive((idx == 6) ? true : false);
-		btnZoomEnd.SetActive((idx == 6) ? true : false);
+		btnZoomPlus.SetActive(idx == 6);
+		btnZoomMinus.SetActive(idx == 6);
+		btnZoomEnd.SetActive(idx == 6);
 
 		//拡大でなければセーブ
 		if( idx != 6)

@@ -44,7 +44,7 @@ public class worldCtrl01Bugs : worldCtrlBase {
 		if (prehabs[kcnt] == null) {
 			return;
 		}
-		GameObject g = GameObject.Instantiate(prehabs[kcnt], parObjs, false) as GameObject;
+		GameObject g = Instantiate(prehabs[kcnt], parObjs, false);
 		g.GetComponent<obj1_bug>().Init(scrInfo, workfiles[cnt], userMaterials[cnt], v);
 	}
 }

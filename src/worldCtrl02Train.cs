@@ -150,9 +150,8 @@ public class worldCtrl02Train : worldCtrlBase
       return;
     }
     //
-    GameObject aG;
     GameObject aSenro = (GameObject)Instantiate(Resources.Load("s04_02Train/LineSenro"));
-    aG = (GameObject)Instantiate(prehabs[aType], parObjs, false);
+    GameObject aG = Instantiate(prehabs[aType], parObjs, false);
     // Each train gets its own rail object made here.
     aG.GetComponent<obj2_train>().Init(scrInfo, workfiles[aNum], userMaterials[aNum], lst, aSenro);
 

@@ -59,8 +59,7 @@ public class worldCtrl03Sea : worldCtrlBase
       return;
     }
     //
-    GameObject aG;
-    aG = (GameObject)Instantiate(prehabs[aType], parObjs, false);
+    GameObject aG = Instantiate(prehabs[aType], parObjs, false);
     aG.GetComponent<obj3_sea>().Init(scrInfo, workfiles[aNum], userMaterials[aNum], this);
   }
 
@@ -79,8 +78,7 @@ public class worldCtrl03Sea : worldCtrlBase
       }
     }
 
-    GameObject aG;
-    aG = (GameObject)Instantiate(prehabs[aType], parObjs, false);
+    GameObject aG = Instantiate(prehabs[aType], parObjs, false);
     aG.GetComponent<obj3_sea>().Init(scrInfo, wk, userMaterials[aNum], this);
     // Init runs before Init2, so the copy first gets the normal setup and then takes the given
     // position, rotation and scale.

@@ -15,7 +15,6 @@ public class worldCtrlBase : MonoBehaviour
   public Material matCharBase;
   public Material[] userMaterials;
   private int firstNo;
-  private int tmpRet;
 
   //-----------------------------------------------------------------
   // Initアイテム作成
@@ -45,14 +44,12 @@ public class worldCtrlBase : MonoBehaviour
       }
     }
     if (_wk.Count > 0) {
-      int aMaxLoad;
-      int[] aAra;
       // At most 20 pictures are kept; one slot is held back when the starting picture was already
       // placed. For example, 30 left with a start picture gives 19.
-      aMaxLoad = Mathf.Min(_wk.Count, (firstNo == 0 ? _MaxMaterials - 1 : _MaxMaterials));
-      aAra = AndroidInfo.getRandomNums(aMaxLoad);
-      for (int i = 0; i < aAra.Length; i++) {
-        workfiles.Add(_wk[aAra[i]]);
+      int aMaxLoad = Mathf.Min(_wk.Count, (firstNo == 0 ? _MaxMaterials - 1 : _MaxMaterials));
+      int[] aRandomNums = AndroidInfo.getRandomNums(aMaxLoad);
+      for (int i = 0; i < aRandomNums.Length; i++) {
+        workfiles.Add(_wk[aRandomNums[i]]);
       }
     }
     // Clears the caller's list, which becomes empty after Init.
@@ -94,7 +91,7 @@ public class worldCtrlBase : MonoBehaviour
   // ランダム値
   public int getCharNo()
   {
-    this.tmpRet = -1;
+    int tmpRet = -1;
     // The starting picture is returned once, then the start number is reset so later picks are
     // random.
     if (firstNo != -1 && firstNo < workfiles.Count) {
