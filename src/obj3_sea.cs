@@ -189,7 +189,7 @@ public class obj3_sea : MonoBehaviour {
 			mrEye.gameObject.SetActive(false);
 		}
 		// Any touch-driven size change is reset; this also clears a grow-in still in progress.
-		transform.localScale = new Vector3(1f, 1f, 1f);
+		transform.localScale = Vector3.one;
 		isTouchFlag = false;
 		touchPos = -1;
 	}
@@ -515,7 +515,7 @@ public class obj3_sea : MonoBehaviour {
 					olWk = olConstDeg * Mathf.Sin(2f * Mathf.PI * olConstNum * olTm / olConstTime) * (olTm / olConstTime);
 					transform.rotation = Quaternion.Euler(0f, 0f, olWk);
 					if (olTm <= 0f) {
-						transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+						transform.rotation = Quaternion.identity;
 						if(olCnt <= 0) {
 							// Once the tap count is used up, olEnd is set to the interval so the
 							// comes-out clip starts on this frame.

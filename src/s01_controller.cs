@@ -72,33 +72,33 @@ public class s01_controller : MonoBehaviour {
 		// "(Clone)" suffix so later visits find it.
 		if (GameObject.Find ("ValrelioAccessLogger") == null)
 		{
-			go = Instantiate (Resources.Load ("ValrelioAccessLogger"), new Vector3 (0, 0, 0), Quaternion.identity) as GameObject;
+			go = Instantiate (Resources.Load ("ValrelioAccessLogger"), Vector3.zero, Quaternion.identity) as GameObject;
 			go.name = "ValrelioAccessLogger";
 		}
 
 		// Admob
 		if (GameObject.Find ("GoogleMobileAdsManager") == null)
 		{
-			go = Instantiate (Resources.Load ("GoogleMobileAdsManager"), new Vector3 (0, 0, 0), Quaternion.identity) as GameObject;
+			go = Instantiate (Resources.Load ("GoogleMobileAdsManager"), Vector3.zero, Quaternion.identity) as GameObject;
 			go.name = "GoogleMobileAdsManager";
 		}
 
 		// GA
 		if (GameObject.Find ("GAv4") == null)
 		{
-			go = Instantiate (Resources.Load ("GAv4"), new Vector3 (0, 0, 0), Quaternion.identity) as GameObject;
+			go = Instantiate (Resources.Load ("GAv4"), Vector3.zero, Quaternion.identity) as GameObject;
 			go.name = "GAv4";
 		}
 
 		if (GameObject.Find ("PleaseListener") == null)
 		{
-			go = Instantiate (Resources.Load ("PleaseListener"), new Vector3 (0, 0, 0), Quaternion.identity) as GameObject;
+			go = Instantiate (Resources.Load ("PleaseListener"), Vector3.zero, Quaternion.identity) as GameObject;
 			go.name = "PleaseListener";
 		}
 
 		if (GameObject.Find ("Purchaser") == null)
 		{
-			go = Instantiate (Resources.Load ("Purchaser"), new Vector3 (0, 0, 0), Quaternion.identity) as GameObject;
+			go = Instantiate (Resources.Load ("Purchaser"), Vector3.zero, Quaternion.identity) as GameObject;
 			go.name = "Purchaser";
 		}
 		else {

@@ -97,7 +97,7 @@ public class s02_controller : MonoBehaviour
         {
             if (i == p)
             {
-                windows[i].anchoredPosition = new Vector2(0.0f, 0.0f);
+                windows[i].anchoredPosition = Vector2.zero;
                 windows[i].gameObject.SetActive(true);
             }
             else
